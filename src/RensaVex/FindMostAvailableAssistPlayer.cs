@@ -1,0 +1,152 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+namespace RensaVex
+{
+    public class FindMostAvailableAssistPlayer
+    {
+
+        public FindMostAvailableAssistPlayer()
+        {
+        }
+
+        /// <summary>
+        /// Returns a non-goalkeeper teammate far enough from this player with no opponent within
+        /// minOppDistanceToAssistPlayer, or null if none qualifies.
+        /// </summary>
+        public static IPlayer findPlayer(IPlayer player, IPlayer[] myTeamPlayers, IPlayer[] oppTeamPlayers, int[] excludeIndexs, float minOppDistanceToAssistPlayer, float minAssistPlayerDistanceToMe, float minAngleToPlayerForward, Vector3 oppKale, bool isToAttack, bool isToDefans)
+        {
+
+            int selectedIndex = -1;
+            List<AssistablePlayerData> availablePlayers = new List<AssistablePlayerData>();
+
+            //Calculate to get available players to give assist
+            for (int i = 0; i < myTeamPlayers.Length; i++)
+            {
+                if (myTeamPlayers[i].getPlayerRole() == PlayerRole.GOALY)
+                {
+                    continue;
+
+                }
+                // A null exclude list means no teammate is skipped.
+                if (excludeIndexs != null)
+                {
+                    bool isToExclude = false;
+                    for (int j = 0; j < excludeIndexs.Length; j++)
+                    {
+                        if (excludeIndexs[j] == i)
+                        {
+                            isToExclude = true;
+                            break;
+                        }
+                    }
+                    if (isToExclude)
+                    {
+                        continue;
+                    }
+                }
+
+                // A teammate closer than minAssistPlayerDistanceToMe is skipped.
+                if (minAssistPlayerDistanceToMe > Vector3.Distance(player.getTransform().position, myTeamPlayers[i].getTransform().position))
+                {
+                    continue;
+                }
+                bool isExceedOppDistance = false;
+                for (int j = 0; j < oppTeamPlayers.Length; j++)
+                {
+                    if (minOppDistanceToAssistPlayer > Vector3.Distance(myTeamPlayers[i].getTransform().position, oppTeamPlayers[j].getTransform().position))
+                    {
+                        isExceedOppDistance = true;
+                        break;
+                    }
+                }
+                if (isExceedOppDistance)
+                {
+                    continue;
+                }
+                AssistablePlayerData apd;
+                apd = new AssistablePlayerData();
+                apd.index = i;
+
+
+
+                // A tie in distance to the opponent goal still counts as close to it.
+                if (Vector3.Distance(player.getTransform().position, oppKale) >= Vector3.Distance(myTeamPlayers[i].getTransform().position, oppKale))
+                {
+                    apd.isCloseToOppKale = true;
+                }
+                else
+                {
+                    apd.isCloseToOppKale = false;
+                }
+                float dist = Vector3.Distance(myTeamPlayers[i].getTransform().position, player.getTransform().position);
+
+                apd.distance = dist;
+
+                // Angles are measured on the ground plane so height does not change the result.
+                Vector3 oppPlayerDirection = myTeamPlayers[i].getTransform().position - player.getTransform().position;
+                oppPlayerDirection.y = 0;
+                oppPlayerDirection.Normalize();
+                Vector3 playerDirection = player.getTransform().forward;
+                playerDirection.y = 0;
+                playerDirection.Normalize();
+                float angle = Vector3.Angle(playerDirection, oppPlayerDirection);
+                apd.angle = angle;
+
+                availablePlayers.Add(apd);
+
+            }
+
+            //Calculate most available player
+
+            if (minAngleToPlayerForward != 0)
+            {
+
+                foreach (AssistablePlayerData apd in availablePlayers)
+                {
+                    if (apd.angle < minAngleToPlayerForward)
+                    {
+                        selectedIndex = apd.index;
+                    }
+                }
+            }
+            else if (isToAttack)
+            {
+                foreach (AssistablePlayerData apd in availablePlayers)
+                {
+                    if (apd.isCloseToOppKale)
+                    {
+                        selectedIndex = apd.index;
+                    }
+                }
+            }
+            else if (isToDefans)
+            {
+                foreach (AssistablePlayerData apd in availablePlayers)
+                {
+                    if (!apd.isCloseToOppKale)
+                    {
+                        selectedIndex = apd.index;
+                    }
+                }
+            }
+
+            // If no rule matched, the first candidate in team order is used.
+            if (selectedIndex == -1 && availablePlayers.Count > 0)
+            {
+                selectedIndex = availablePlayers[0].index;
+            }
+
+            if (selectedIndex == -1)
+            {
+                return null;
+            }
+            else
+            {
+                return myTeamPlayers[selectedIndex];
+            }
+        }
+
+
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace RensaVex
+{
+    /// <summary>
+    /// This class has no members.
+    /// </summary>
+    public class OffenceByFormationOld
+    {
+
+        public OffenceByFormationOld()
+        {
+        }
+    }
+}
