@@ -2,10 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using RensaVex;
-using UnityStandardAssets.ImageEffects;
-using Purchasing;
-using Purchasing.CollectableConsumables;
-using UnityStandardAssets.CrossPlatformInput;
 
 /// <summary>
 /// Spawns nitro and jump effects at the anchor points and removes them after a fixed time.

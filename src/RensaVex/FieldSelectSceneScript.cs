@@ -108,7 +108,7 @@ namespace RensaVex{
 				return;
 			}
 			
-			if(RensaVexGameGlobals.getInstance().selectedGameType==GameTypesEnum.championShip){
+			if(RensaVexGameGlobals.getInstance().selectedGameType==EGameType.CHAMPIONSHIP){
 				RensaVexChampionShipManager.getInstance().gMyFieldId=RensaVexGameGlobals.getInstance().selectedField.id;
 				
 				RensaVexChampionShipManager.getInstance().createNewChampionShipData();

@@ -25,7 +25,7 @@ namespace RensaVex
 			
 			teamName1.text = string.Empty + match.team1.footballTeam.longName;
 			teamName2.text = string.Empty + match.team2.footballTeam.longName;
-			if(match.status == EMatchStatus.PLAYED) 
+			if(match.status == 1) 
 			{
 				teamScore1.text = string.Empty + match.team1Score;
 				teamScore2.text = string.Empty + match.team2Score;

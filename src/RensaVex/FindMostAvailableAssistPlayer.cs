@@ -23,7 +23,7 @@ namespace RensaVex
             //Calculate to get available players to give assist
             for (int i = 0; i < myTeamPlayers.Length; i++)
             {
-                if (myTeamPlayers[i].getPlayerRole() == PlayerRole.GOALY)
+                if (myTeamPlayers[i].getPlayerRole() == EPlayerRole.GOAL_KEEPER)
                 {
                     continue;
 

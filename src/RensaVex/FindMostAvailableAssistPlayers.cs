@@ -25,7 +25,7 @@ namespace RensaVex
             for (int i = 0; i < myTeamPlayers.Length; i++)
             {
 
-                if (myTeamPlayers[i].getPlayerRole() == PlayerRole.GOALY)
+                if (myTeamPlayers[i].getPlayerRole() == EPlayerRole.GOAL_KEEPER)
                 {
                     continue;
 

@@ -1,10 +1,6 @@
 using UnityEngine;
 using System;
 using RensaVex;
-using UnityStandardAssets.ImageEffects;
-using Purchasing;
-using Purchasing.CollectableConsumables;
-using UnityStandardAssets.CrossPlatformInput;
 
 namespace RensaVex{
 public class Player : MonoBehaviour{

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using RensaVex;
-using UnityStandardAssets.CrossPlatformInput;
 
 namespace RensaVex{
 /// <summary>

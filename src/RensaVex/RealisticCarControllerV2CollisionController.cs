@@ -3,7 +3,6 @@ using System.Linq;
 using System;
 using RensaVex;
 using UnityEngine.UI;
-using UnityStandardAssets.CrossPlatformInput;
 
 namespace RensaVex{
 public class RealisticCarControllerV2CollisionController : MonoBehaviour {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using RensaVex;
 using UnityEngine.UI;
-using UnityStandardAssets.CrossPlatformInput;
 
 namespace RensaVex{
 public class RealisticCarControllerV2InputController : MonoBehaviour, IPlayerInputController {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using BayatGames.SaveGameFree;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BayatGames.SaveGameFree;
 using System.Linq;
 
 namespace RensaVex {

@@ -25,6 +25,7 @@ namespace RensaVex
 			
 			Debug.Log("AUTHH1");
 			JalderenSocialUtil.getInstance().authenticate();
+			showButtons();
 			Debug.Log("AUTH2222");
 		}
 

@@ -253,7 +253,7 @@ namespace RensaVex
 			}
 
 			// Championship opponents are softened by 20% on the first two game days.
-			if (team.isMyTeam == false && gameController.game.type == EGameType.CHAMP
+			if (team.isMyTeam == false && gameController.game.type == EGameType.CHAMPIONSHIP
 			    && RensaVexChampionShipManager.getInstance().gGameDay < 3) {
 				team.aggresivity *= 0.8f;
 			}

@@ -1,0 +1,8 @@
+namespace RensaVex{
+	public enum EGameType{
+		QUICKMATCH,
+		CHAMPIONSHIP,
+		MULTIPLAYER,
+		PRACTICE
+	}
+}

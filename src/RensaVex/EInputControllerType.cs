@@ -1,0 +1,9 @@
+namespace RensaVex{
+	public enum EInputControllerType{
+		ACCELERATOR_WITH_GASSLIDER,
+		JOYSTICK,
+		STEERING_WHEEL,
+		ACCELERATOR,
+		KEYBOARD
+	}
+}

@@ -1,0 +1,6 @@
+namespace RensaVex{
+	public enum ETeamGameStatus{
+		OFFENCE,
+		DEFENCE
+	}
+}
