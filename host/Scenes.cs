@@ -10,6 +10,24 @@ namespace Host
         public static void Register()
         {
             Engine.AddScene("startScene", StartScene);
+            RegisterMenuScenes();
+            RegisterMatchScenes();
+        }
+
+        /// <summary>
+        /// The body of car n (0..25) as the briefing and garage show it: a chassis renderer and the
+        /// texture setter that dresses it; the match prefab adds the drive and the colliders.
+        /// </summary>
+        public static GameObject CarBody(int type)
+        {
+            string name = "car" + (type + 1).ToString("00");
+            var car = new GameObject(name);
+            var chassis = Build.Node("chassis", car.transform, Vector3.zero).AddComponent<MeshRenderer>();
+            chassis.material = new Material();
+            var setter = car.AddComponent<RealisticCarControllerV2TextureSetter>();
+            setter.chassisRenderer = chassis;
+            setter.textureNames = new[] { name, name + "_trim" };
+            return car;
         }
 
         static void StartScene()
