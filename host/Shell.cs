@@ -89,7 +89,7 @@ namespace Host
             return s;
         }
 
-        /// <summary>The text of every active Text, the active panels, buttons and images with a picture.</summary>
+        /// <summary>The text of every active Text, the active panels, buttons and images (with their picture).</summary>
         public static string Screen()
         {
             var sb = new StringBuilder();
@@ -106,7 +106,8 @@ namespace Host
                     buttons.Add(go.name + (g != null && g.alpha < 1 ? " (alpha " + g.alpha.ToString(CultureInfo.InvariantCulture) + ")" : ""));
                 }
                 Image img = go.GetComponent<Image>();
-                if (img != null && img.enabled && img.sprite != null) images.Add(go.name + "=" + img.sprite.name);
+                if (img != null && img.enabled && go.GetComponent<Button>() == null)
+                    images.Add(go.name + (img.sprite != null && img.sprite.name != go.name ? "=" + img.sprite.name : ""));
                 Text text = go.GetComponent<Text>();
                 if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
                     sb.Append("  ").Append(go.name).Append(": ").Append(text.text.Replace("\n", " / ")).Append('\n');

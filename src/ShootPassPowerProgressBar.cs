@@ -12,7 +12,7 @@ public class ShootPassPowerProgressBar : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        Vector3 startPosition = imageProgressBarCloser.transform.GetComponent<RectTransform>().localPosition;
+        startPosition = imageProgressBarCloser.transform.GetComponent<RectTransform>().localPosition;
     }
 
     // Update is called once per frame

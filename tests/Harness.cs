@@ -15,6 +15,7 @@ namespace Tests
         public static void Boot()
         {
             PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "rensavex-tests", Guid.NewGuid() + ".txt");
+            UnityEngine.Random.InitState(7);
             Shell.Boot();
         }
 
