@@ -16,9 +16,9 @@ namespace Tests
             Restart();
             Assert.Contains("buttons: continueChampShipButton, newChampShipButton, quickMacthButton", Host.Shell.Screen());
 
-            string error = Host.Shell.Run("StartSceneScript playQuickMatchGame");
+            Do("StartSceneScript playQuickMatchGame");
             Assert.Equal(EGameType.QUICKMATCH, RensaVexGameGlobals.getInstance().selectedGameType);
-            Assert.Contains("teamSelectScene", error ?? string.Join(",", Engine.loadedScenes));
+            Assert.Equal(new[] { "teamSelectScene" }, Engine.loadedScenes);
         }
     }
 

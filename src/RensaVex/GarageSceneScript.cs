@@ -158,6 +158,7 @@ namespace RensaVex
 			}
 			
 			RensaVexGameGlobals.getInstance().selectedMyFootballTeam.selectedPlayerColor = (EPlayerColor)playerColor;
+			JalderenPlayerPrefs.SetInt("selPlyCol", playerColor);
 		}
 		
 		//button clicks

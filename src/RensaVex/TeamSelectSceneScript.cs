@@ -268,7 +268,7 @@ namespace RensaVex
 			}
 
 			int teamSelectCounter = 0;
-			for(int i=0;i<RensaVexChampionShipManager.getInstance().gFootballTeamList.Length - 1;i++) 
+			for(int i=0;i<RensaVexChampionShipManager.getInstance().gFootballTeamList.Length;i++) 
 			{
 				if(isTop45Teams && RensaVexChampionShipManager.getInstance().gFootballTeamList[i].power < 11) {
 					continue;
