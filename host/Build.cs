@@ -81,7 +81,7 @@ namespace Host
             if (type == typeof(GameObject) || type == typeof(CanvasGroup))
             {
                 GameObject go = button ? Button(name, parent).gameObject : Ui(name, parent);
-                if (name.StartsWith("image")) go.AddComponent<Image>();
+                if (name.StartsWith("image")) go.AddComponent<Image>().sprite = BlankSprite(name);
                 return type == typeof(GameObject) ? (object)go : go.AddComponent<CanvasGroup>();
             }
             return null;

@@ -36,6 +36,7 @@ namespace Host
             Engine.Frame();
             while (Engine.isLoading) Engine.Frame();
             Engine.Frame();
+            Engine.Frame();
         }
 
         /// <summary>Runs one command; returns the error it ended with, or null.</summary>
@@ -89,7 +90,7 @@ namespace Host
             return s;
         }
 
-        /// <summary>The text of every active Text, the active panels, buttons and images (with their picture).</summary>
+        /// <summary>The text of every active Text, the active panels and buttons, and the images that show a picture.</summary>
         public static string Screen()
         {
             var sb = new StringBuilder();
@@ -106,8 +107,8 @@ namespace Host
                     buttons.Add(go.name + (g != null && g.alpha < 1 ? " (alpha " + g.alpha.ToString(CultureInfo.InvariantCulture) + ")" : ""));
                 }
                 Image img = go.GetComponent<Image>();
-                if (img != null && img.enabled && go.GetComponent<Button>() == null)
-                    images.Add(go.name + (img.sprite != null && img.sprite.name != go.name ? "=" + img.sprite.name : ""));
+                if (img != null && img.enabled && img.sprite != null && go.GetComponent<Button>() == null)
+                    images.Add(go.name + (img.sprite.name != go.name ? "=" + img.sprite.name : ""));
                 Text text = go.GetComponent<Text>();
                 if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
                     sb.Append("  ").Append(go.name).Append(": ").Append(text.text.Replace("\n", " / ")).Append('\n');

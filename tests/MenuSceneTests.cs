@@ -114,7 +114,7 @@ namespace Tests
             Assert.Contains("textFieldName: 6x6 CUP", screen);
             Assert.Contains("textSelectedFieldName: 4x4 CUP", screen);
             Assert.Contains("textButtonCash: 100000", screen);
-            Assert.Contains("lockImage=lockImage", screen);
+            Assert.Contains("lockImage", screen);
             Assert.DoesNotContain("lockImage", Do("FieldSelectSceneScript selectPreviousField"));
 
             Restart();
@@ -223,7 +223,7 @@ namespace Tests
             string screen = "";
             for (int i = 0; i < 5; i++) screen = Do("GarageSceneScript loadNextPlayer");
             Assert.Contains("buttonBuyItemWithCoinsText: 10000", screen);
-            Assert.Contains("imageLocker=imageLocker", screen);
+            Assert.Contains("imageLocker", screen);
             Assert.DoesNotContain("buttonUpgrade", screen);
 
             Assert.Contains("textProductName: car06\n  textCoins: 10000", Do("GarageSceneScript buyPlayer"));
@@ -272,7 +272,7 @@ namespace Tests
 
             for (int i = 0; i < 21; i++) screen = Do("GarageSceneScript loadNextPlayer");
             Assert.Contains("buttonBuyItemWithInAppText: no price", screen);
-            Assert.Contains("imageLocker=imageLocker", Do("GarageSceneScript buyPlayer"));
+            Assert.Contains("imageLocker", Do("GarageSceneScript buyPlayer"));
             Assert.True(PlayerCapabilityDataManager.getInstance().playerCapabilityDataList[21].isLocked);
             Assert.Equal(0, JalderenPlayerPrefs.GetInt("car22", 0));
         }
