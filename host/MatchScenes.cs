@@ -19,7 +19,7 @@ namespace Host
             Engine.AddScene(CanvasScene, GameCanvas);
             foreach (string field in new[] { "field1", "field2", "field3", "field4", "field6", "field9", "field11" })
                 Engine.AddScene(field, () => Stadium(field));
-            Engine.AddScene("quickMatchFinishedScene", () => Build.Wire(Build.Ui<QuickMatchFinishedSceneScript>("quickMatchFinished", null), null));
+            Engine.AddScene("quickMatchFinishedScene", () => OneScript<QuickMatchFinishedSceneScript>("quickMatchFinished"));
         }
 
         static void GameScene()

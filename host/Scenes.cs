@@ -12,6 +12,7 @@ namespace Host
             Engine.AddScene("startScene", StartScene);
             RegisterMenuScenes();
             RegisterMatchScenes();
+            RegisterChampionshipScenes();
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ namespace RensaVex{
 	public enum EGameType{
 		QUICKMATCH,
 		CHAMPIONSHIP,
-		MULTIPLAYER,
-		PRACTICE
+		MULTIPLAYER
 	}
 }

@@ -143,7 +143,7 @@ namespace RensaVex
 			} 
 			
 			// Round flow exists only for these two types. Other types get input forwarding only.
-			if (game.type == EGameType.PRACTICE || game.type == EGameType.QUICKMATCH) {
+			if (game.type == EGameType.CHAMPIONSHIP || game.type == EGameType.QUICKMATCH) {
 				//for practice mode step following game status actions.
 				switch (game.status) {
 				case EGameStatus.INITIALIZING: 
@@ -403,8 +403,8 @@ namespace RensaVex
 			myTeamAI.getTeam().stopPlayersToPlay();
 			oppTeamAI.getTeam().stopPlayersToPlay();	
 			
-			// PRACTICE results go to the championship manager.
-			if (RensaVexGameGlobals.getInstance().selectedGameType == EGameType.PRACTICE) {
+			// Championship results go to the championship manager.
+			if (RensaVexGameGlobals.getInstance().selectedGameType == EGameType.CHAMPIONSHIP) {
 				RensaVexChampionShipManager.getInstance().matchFinished(myTeamAI.getTeam().score, oppTeamAI.getTeam().score);
 				RensaVexChampionShipManager.getInstance().calcutateScoresAndEarnedCash(myTeamAI.getTeam().crashScore, myTeamAI.getTeam().score, oppTeamAI.getTeam().score, myTeamAI.getTeam().teamPower, oppTeamAI.getTeam().teamPower);
 			} else if (RensaVexGameGlobals.getInstance().selectedGameType == EGameType.QUICKMATCH) {
@@ -420,7 +420,7 @@ namespace RensaVex
 			
 			jalderenAdMobMonoBehaviour.hideAds();
 			
-			if (RensaVexGameGlobals.getInstance().selectedGameType == EGameType.PRACTICE) {
+			if (RensaVexGameGlobals.getInstance().selectedGameType == EGameType.CHAMPIONSHIP) {
 				Application.LoadLevel("championShipMatchFinishedScene");
 			} else if (RensaVexGameGlobals.getInstance().selectedGameType == EGameType.QUICKMATCH) {
 				Application.LoadLevel("quickMatchFinishedScene");	
@@ -449,7 +449,7 @@ namespace RensaVex
 		
 		public void goToMatchFinishedScene() {
 			jalderenAdMobMonoBehaviour.hideAds();
-			if (game.type == EGameType.PRACTICE) {
+			if (game.type == EGameType.CHAMPIONSHIP) {
 				Application.LoadLevel("championShipMatchFinishedScene");
 			} else if (game.type == EGameType.QUICKMATCH) {
 				Application.LoadLevel("quickMatchFinishedScene");	
