@@ -146,7 +146,7 @@ namespace Host
             string size = System.Array.Find(RensaVexFieldManager.getInstance().gFieldList, f => f.fieldScene == scene).sizeText;
             string[] parts = size.Replace("m", "").Split('x');
             float w = float.Parse(parts[0], CultureInfo.InvariantCulture), l = float.Parse(parts[1], CultureInfo.InvariantCulture);
-            float hw = w / 2, hl = l / 2, goalWidth = 8 + w * 0.2f, goalHeight = 7, goalDepth = 8, wallHeight = 30;
+            float hw = w / 2, hl = l / 2, goalWidth = 6 + w * 0.15f, goalHeight = 7, goalDepth = 8, wallHeight = 30;
             Transform root = new GameObject(scene).transform;
             void Point(string name, float x, float y, float z) { Build.Node(name, root, new Vector3(x, y, z)); }
             Point("ortaNokta", 0, 0, 0);
