@@ -40,7 +40,8 @@ namespace UnityEngine
             Time.Reset(); fixedAccumulator = 0; Input.Reset(); Physics.Reset();
         }
 
-        internal static IEnumerable<GameObject> Live() => world.ToArray();
+        /// <summary>The live objects, for lookups that don't add or remove any while they iterate.</summary>
+        internal static IEnumerable<GameObject> Live() => world;
 
         internal static void Register(GameObject go)
         {

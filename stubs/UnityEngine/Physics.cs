@@ -206,7 +206,7 @@ namespace UnityEngine
 
         internal static void Simulate(float dt)
         {
-            var shapes = new List<Shape>();
+            var colliders = new List<Collider>();
             var bodies = new List<Rigidbody>();
             foreach (GameObject go in Engine.Live())
             {
@@ -214,7 +214,7 @@ namespace UnityEngine
                 foreach (Component c in go.components)
                 {
                     if (c is Rigidbody rb) bodies.Add(rb);
-                    else if (c is Collider col && col.enabled && (col is SphereCollider || col is BoxCollider)) shapes.Add(Describe(col, null));
+                    else if (c is Collider col && col.enabled && (col is SphereCollider || col is BoxCollider)) colliders.Add(col);
                 }
             }
             foreach (Rigidbody b in bodies)
@@ -227,12 +227,7 @@ namespace UnityEngine
                 b.angularVelocity *= 1 / (1 + b.angularDrag * dt);
                 b.transform.position += b.velocity * dt;
             }
-            for (int i = 0; i < shapes.Count; i++)
-            {
-                Shape s = shapes[i];
-                s.body = s.collider.attachedRigidbody;
-                shapes[i] = Describe(s.collider, s.body);
-            }
+            var shapes = colliders.ConvertAll(col => Describe(col, col.attachedRigidbody));
             var now = new HashSet<(Collider, Collider)>();
             var events = new List<Action>();
             for (int i = 0; i < shapes.Count; i++)
