@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's player loop, scene loading, coroutines and time. The host
 // registers one builder per scene name (Engine.AddScene) and drives frames (Engine.Frame / Run).
-// A frame: Start of new scripts, FixedUpdate and a physics step per 0.02 s of scaled time,
-// Update, coroutines, LateUpdate, then destroys and scene loads.
+// Awake and OnEnable run as a script goes live on an active object. A frame: Start of new
+// scripts, FixedUpdate and a physics step per 0.02 s of scaled time, Update, coroutines,
+// LateUpdate, then destroys and scene loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -88,7 +89,17 @@ namespace UnityEngine
         {
             if (!(c is MonoBehaviour mb)) return;
             toStart.Add(mb);
-            if (mb.gameObject.activeInHierarchy && mb.enabled) Safe(mb, "OnEnable");
+            if (!mb.gameObject.activeInHierarchy) return;
+            Awake(mb);
+            if (mb.enabled) Safe(mb, "OnEnable");
+        }
+
+        /// <summary>Awake runs once, when the script first sits on an active object.</summary>
+        static void Awake(MonoBehaviour mb)
+        {
+            if (mb.awoken) return;
+            mb.awoken = true;
+            Safe(mb, "Awake");
         }
 
         internal static void ActivationChanged(GameObject go, bool nowActive)
@@ -97,8 +108,10 @@ namespace UnityEngine
             {
                 if (!g.activeSelf) return;
                 foreach (Component c in g.components.ToArray())
-                    if (c is MonoBehaviour mb && mb.enabled)
+                    if (c is MonoBehaviour mb)
                     {
+                        if (nowActive) Awake(mb);
+                        if (!mb.enabled) continue;
                         if (!nowActive) StopCoroutines(mb);
                         Safe(mb, nowActive ? "OnEnable" : "OnDisable");
                     }

@@ -199,8 +199,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        [NonSerialized] internal bool started;
-        [NonSerialized] internal Dictionary<string, Action> callbacks;
+        [NonSerialized] internal bool started, awoken;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void Invoke(string methodName, float time) { StartCoroutine(InvokeLater(methodName, time)); }

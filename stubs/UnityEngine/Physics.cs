@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's physics, kept plain: Rigidbody integrated each fixed step with
 // gravity and drag; sphere and box colliders (boxes against boxes as axis-aligned bounds); bodies
 // are kept out of static colliders and out of each other with a bounce; OnTriggerEnter and
-// OnCollisionEnter fire on both sides when a pair first touches; Physics.Raycast.
+// OnCollisionEnter fire on both sides when a pair first touches; a ConfigurableJoint holds its
+// locked axes to its connected body; Physics.Raycast.
 using System;
 using System.Collections.Generic;
 
@@ -75,6 +76,22 @@ namespace UnityEngine
     {
         public Rigidbody connectedBody;
         public ConfigurableJointMotion xMotion, yMotion, zMotion;
+        [NonSerialized] Rigidbody heldTo;
+        [NonSerialized] Vector3 offset;
+
+        /// <summary>Each locked axis keeps the offset to the connected body that it had when connected.</summary>
+        internal void Hold()
+        {
+            if (connectedBody == null) { heldTo = null; return; }
+            if (heldTo != connectedBody) { heldTo = connectedBody; offset = transform.position - connectedBody.position; }
+            Rigidbody own = GetComponent<Rigidbody>();
+            Vector3 p = transform.position, want = connectedBody.position + offset, v = own.velocity, cv = connectedBody.velocity;
+            if (xMotion == ConfigurableJointMotion.Locked) { p.x = want.x; v.x = cv.x; }
+            if (yMotion == ConfigurableJointMotion.Locked) { p.y = want.y; v.y = cv.y; }
+            if (zMotion == ConfigurableJointMotion.Locked) { p.z = want.z; v.z = cv.z; }
+            transform.position = p;
+            own.velocity = v;
+        }
     }
 
     public static class LayerMask
@@ -208,15 +225,18 @@ namespace UnityEngine
         {
             var colliders = new List<Collider>();
             var bodies = new List<Rigidbody>();
+            var joints = new List<ConfigurableJoint>();
             foreach (GameObject go in Engine.Live())
             {
                 if (!go.activeInHierarchy) continue;
                 foreach (Component c in go.components)
                 {
                     if (c is Rigidbody rb) bodies.Add(rb);
+                    else if (c is ConfigurableJoint joint) joints.Add(joint);
                     else if (c is Collider col && col.enabled && (col is SphereCollider || col is BoxCollider)) colliders.Add(col);
                 }
             }
+            foreach (ConfigurableJoint joint in joints) joint.Hold();
             foreach (Rigidbody b in bodies)
             {
                 if (b.isKinematic) { b.force = Vector3.zero; continue; }
