@@ -30,6 +30,7 @@ namespace RensaVex
 
 		void FixedUpdate ()
 		{
+			controlBallMagnetism ();
 		}
 
 		public bool isBallMine ()
