@@ -166,11 +166,8 @@ public class Player : MonoBehaviour{
 		ballAssistedTime = assistTime;
 	}
 
-	/// <summary>
-	/// Always returns 0, whatever setBallAssistedTime stored.
-	/// </summary>
 	public float getBallAssistedTime(){
-		return 0;
+		return ballAssistedTime;
 	}
 
 	public void setPlayerRole(EPlayerRole playerRole){
