@@ -10,8 +10,11 @@ namespace Tests
 {
     public class MatchTests
     {
-        /// <summary>A quick match on field n of the catalogue, its half time cut short.</summary>
-        internal static GameController StartMatch(int fieldIndex, int halfTime, EGameType type = EGameType.QUICKMATCH)
+        /// <summary>
+        /// A quick match on field n of the catalogue, its half time cut short; with a car prefab,
+        /// every player of both teams is that car.
+        /// </summary>
+        internal static GameController StartMatch(int fieldIndex, int halfTime, EGameType type = EGameType.QUICKMATCH, System.Func<Transform> car = null)
         {
             RensaVexGameGlobals g = RensaVexGameGlobals.getInstance();
             g.selectedGameType = type;
@@ -26,7 +29,14 @@ namespace Tests
             g.selectedMyFootballTeam.playerTypes = Enumerable.Range(0, 11).Select(i => (EPlayerType)(i % 5)).ToArray();
             g.selectedOppFootballTeam.playerTypes = Enumerable.Range(0, 11).Select(i => (EPlayerType)(5 + i % 5)).ToArray();
             SceneManager.LoadScene("gameScene");
-            Engine.Run(0.2f);
+            Engine.Frame();
+            // the scene is built; its teams initialize in a FixedUpdate once the stadium has loaded
+            if (car != null)
+            {
+                Transform[] cars = Enumerable.Repeat(car(), 26).ToArray();
+                foreach (Team team in (Team[])Object.FindObjectsOfType(typeof(Team))) team.playerPrefabs = cars;
+            }
+            Engine.Run(0.18f);
             return Object.FindObjectOfType<GameController>();
         }
 

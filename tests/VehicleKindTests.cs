@@ -2,7 +2,6 @@ using System.Linq;
 using Host;
 using RensaVex;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using static Tests.Harness;
 
@@ -11,26 +10,6 @@ namespace Tests
     /// <summary>The EVP car and the tank as car prefabs of a match, built here as a scene would hold them.</summary>
     public class VehicleKindTests
     {
-        /// <summary>A quick match on the 2x2 field whose teams both play the given prefab.</summary>
-        static GameController StartMatchWith(System.Func<Transform> prefab)
-        {
-            RensaVexGameGlobals g = RensaVexGameGlobals.getInstance();
-            g.selectedGameType = EGameType.QUICKMATCH;
-            g.selectedField = RensaVexFieldManager.getInstance().gFieldList[4];
-            g.selectedField.halfTime = 60;
-            FootballTeam[] teams = RensaVexChampionShipManager.getInstance().gFootballTeamList;
-            g.selectedMyFootballTeam = teams[0];
-            g.selectedOppFootballTeam = teams[1];
-            g.selectedMyFootballTeam.playerTypes = g.selectedOppFootballTeam.playerTypes = new EPlayerType[2];
-            SceneManager.LoadScene("gameScene");
-            Engine.Frame();
-            // the scene is built; its teams initialize in a FixedUpdate once the stadium has loaded
-            Transform car = prefab();
-            foreach (Team team in (Team[])Object.FindObjectsOfType(typeof(Team))) team.playerPrefabs = new[] { car };
-            Engine.Run(0.2f);
-            return Object.FindObjectOfType<GameController>();
-        }
-
         /// <summary>The car body with a Rigidbody and a body collider, as the host's match car has.</summary>
         static GameObject Body()
         {
@@ -76,7 +55,7 @@ namespace Tests
         static void PlayAMatchOf(System.Func<Transform> prefab, System.Type playerType, System.Func<Transform, (float drive, float steer)> vehicleInputs)
         {
             Boot();
-            GameController gc = StartMatchWith(prefab);
+            GameController gc = MatchTests.StartMatch(4, 60, car: prefab);
             Team my = gc.myTeamAI.getTeam(), opp = gc.oppTeamAI.getTeam();
             Assert.All(my.players.Concat(opp.players), p => Assert.IsType(playerType, p));
             Assert.All(my.players, p => Assert.Same(my, p.getTeam()));
