@@ -221,9 +221,26 @@ namespace Host
             for (int i = 0; i < 5; i++)
             {
                 panels[i] = Build.Ui("panelInput" + controllers[i].GetType().Name.Replace("InputController", ""), canvas);
+                // the press-ball button, found by its name under a finger: bottom right, or bottom left where the gas slider is
+                controllers[i].pressKickButton = Place(Build.Ui<Image>("btpr", panels[i].transform), i == 0 ? 140 : 1140, 140, 160, 160);
                 Build.Wire(controllers[i], panels[i].transform);
             }
-            ((InputControllerSteeringWheel)controllers[2]).steeringWheel = Build.Ui<SteeringWheel>("steeringWheel", panels[2].transform);
+            // the joystick: the paddle follows a finger on imjoy, 300 px wide round its background at (220, 220)
+            var joystick = (InputControllerJoystick)controllers[1];
+            Place(Build.Ui<Image>("imjoy", panels[1].transform), 220, 220, 300, 300);
+            Place(joystick.backGround, 220, 220, 200, 200);
+            Place(joystick.paddle, 220, 220, 80, 80);
+            // the gas slider at x 1140: imjoy over its track, paddle stops at y 120 and 440 (480 without ads), centre y 300
+            var slider = (InputControllerAcceleratorWithGasSlider)controllers[0];
+            Place(Build.Ui<Image>("imjoy", panels[0].transform), 1140, 300, 160, 440);
+            Place(slider.backGround, 1140, 300, 100, 400);
+            Place(slider.paddleMinY, 1140, 120, 100, 10);
+            Place(slider.paddleMaxYWithads, 1140, 440, 100, 10);
+            Place(slider.paddleMaxYWithoutAds, 1140, 480, 100, 10);
+            Place(slider.paddle, 1140, 440, 100, 60);
+            SteeringWheel wheel = Build.Ui<SteeringWheel>("steeringWheel", panels[2].transform);
+            Place(wheel.gameObject.AddComponent<Image>(), 220, 220, 300, 300);
+            ((InputControllerSteeringWheel)controllers[2]).steeringWheel = wheel;
 
             GameUIController ui = Build.Ui<GameUIController>("gameUIController", canvas);
             ui.panelInputs = panels;
@@ -238,6 +255,14 @@ namespace Host
             ui.textGameRoundEndingAlert.transform.SetParent(ui.panelRoundEnd.transform);
 
             Build.Wire(Build.Ui<ShootPassPowerProgressBar>("ShootPassPowerProgressBar", canvas), canvas);
+        }
+
+        /// <summary>Lays a UI element out at that screen point (1280x720, origin bottom left) with that size.</summary>
+        static T Place<T>(T element, float x, float y, float width, float height) where T : Component
+        {
+            element.transform.position = new Vector3(x, y, 0);
+            ((RectTransform)element.transform).sizeDelta = new Vector2(width, height);
+            return element;
         }
     }
 }

@@ -59,16 +59,18 @@ namespace Host
 
         static void BriefingScene()
         {
-            GameObject camera = Build.Node("Main Camera", null, new Vector3(0, 12, -20));
+            // my half of a pitch 200 long and 120 wide, seen from above its front edge, so that
+            // the cars, scaled up to 18 times, stand apart on the screen
+            GameObject camera = Build.Node("Main Camera", null, new Vector3(-20, 80, -70));
             camera.AddComponent<Camera>();
             camera.tag = "MainCamera";
-            camera.transform.LookAt(Vector3.zero);
+            camera.transform.LookAt(new Vector3(-20, 0, 0));
             Canvas canvas = MenuCanvas();
             var script = Build.Ui<BriefingSceneScript>("briefingSceneScript", canvas.transform);
-            script.myKalePos = Point("myKalePos", -10, 0);
-            script.oppKalePos = Point("oppKalePos", 10, 0);
-            script.leftPos = Point("leftPos", 0, -6);
-            script.rightPos = Point("rightPos", 0, 6);
+            script.myKalePos = Point("myKalePos", -100, 0);
+            script.oppKalePos = Point("oppKalePos", 100, 0);
+            script.leftPos = Point("leftPos", 0, -60);
+            script.rightPos = Point("rightPos", 0, 60);
             script.middlePos = Point("middlePos", 0, 0);
             GameObject item = Build.Node("playerItem", null, Vector3.zero);
             item.AddComponent<BriefingPlayerItem>();

@@ -1,6 +1,7 @@
 // Plays the player's part: `<Script>[#n] <method> [argument]` calls a public method of the n-th
-// active script of that type as a button would, `wait <seconds>` runs frames, and Screen() lists
-// what the loaded scenes show.
+// active script of that type as a button would, `wait <seconds>` runs frames, `touch <x> <y>
+// [<dx> <dy>]` and `release` put down, move and lift finger 0 for a frame, `tilt <x>` tilts the
+// phone, and Screen() lists what the loaded scenes show.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -50,7 +51,18 @@ namespace Host
                     Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
                     return null;
                 }
-                if (words.Length < 2) throw new ArgumentException("usage: <Script>[#n] <method> [argument] | wait <seconds> | quit");
+                if (words[0] == "touch" || words[0] == "release" || words[0] == "tilt")
+                {
+                    float[] v = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(1).Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+                    if (words[0] == "tilt") Input.acceleration.x = v[0];
+                    else
+                    {
+                        Input.touches = new[] { Finger(words[0] == "touch", v) };
+                        Engine.Frame();
+                    }
+                    return null;
+                }
+                if (words.Length < 2) throw new ArgumentException("usage: <Script>[#n] <method> [argument] | wait <seconds> | touch <x> <y> [<dx> <dy>] | release | tilt <x> | quit");
                 Call(words[0], words[1], words.Length > 2 ? words[2] : null);
                 Settle();
                 return null;
@@ -61,6 +73,27 @@ namespace Host
                 Console.WriteLine("error: " + e.Message);
                 return e.Message;
             }
+        }
+
+        /// <summary>
+        /// Finger 0 put down (Began) or moved (Moved) to a point, its delta given or else the way
+        /// it moved; or lifted (Ended) where it was.
+        /// </summary>
+        static Touch Finger(bool down, float[] v)
+        {
+            bool on = Input.touchCount > 0;
+            Touch t = on ? Input.touches[0] : new Touch();
+            if (!down)
+            {
+                if (!on) throw new ArgumentException("no finger is on the screen");
+                t.phase = TouchPhase.Ended;
+                return t;
+            }
+            var p = new Vector2(v[0], v[1]);
+            t.deltaPosition = v.Length > 3 ? new Vector2(v[2], v[3]) : on ? p - t.position : Vector2.zero;
+            t.phase = on ? TouchPhase.Moved : TouchPhase.Began;
+            t.position = p;
+            return t;
         }
 
         static void Call(string script, string method, string argument)
@@ -80,6 +113,8 @@ namespace Host
             object result = m.Invoke(found[index], args);
             if (result is System.Collections.IEnumerator routine) ((MonoBehaviour)found[index]).StartCoroutine(routine);
         }
+
+        static string Point(Vector2 p) => string.Format(CultureInfo.InvariantCulture, "{0:0.#}, {1:0.#}", p.x, p.y);
 
         static object Parse(string s, Type t)
         {
@@ -113,6 +148,12 @@ namespace Host
                 if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
                     sb.Append("  ").Append(go.name).Append(": ").Append(text.text.Replace("\n", " / ")).Append('\n');
             }
+            var cars = ((BriefingPlayerItem[])UnityEngine.Object.FindObjectsOfType(typeof(BriefingPlayerItem))).OrderBy(i => i.index)
+                .Select(i => i.index + " " + i.player.name.Replace("(Clone)", "") + " at " + Point(Camera.main.WorldToScreenPoint(i.transform.position))).ToList();
+            if (cars.Count > 0) sb.Append("cars (touch to swipe): ").Append(string.Join(", ", cars)).Append('\n');
+            Team mine = ((Team[])UnityEngine.Object.FindObjectsOfType(typeof(Team))).FirstOrDefault(t => t.isMyTeam && t.players != null);
+            if (mine != null) sb.Append("my cars at x, z (* selected): ").Append(string.Join(", ", mine.players.Select(p => (p.isSelectedPlayer() ? "*" : "")
+                + p.getTransform().name + " " + Point(new Vector2(p.getTransform().position.x, p.getTransform().position.z))))).Append('\n');
             if (panels.Count > 0) sb.Append("panels: ").Append(string.Join(", ", panels)).Append('\n');
             if (buttons.Count > 0) sb.Append("buttons: ").Append(string.Join(", ", buttons)).Append('\n');
             if (images.Count > 0) sb.Append("images: ").Append(string.Join(", ", images)).Append('\n');

@@ -80,6 +80,25 @@ namespace Tests
         }
 
         [Fact]
+        public void AFingerHeldOnTheJoystickDrivesMySelectedCarTheWayThePaddlePoints()
+        {
+            Boot();
+            GameController gc = StartMatch(5, 60);
+            while (gc.game.status != EGameStatus.RUNNING) Engine.Frame();
+            Transform car = My(gc).getSelectedPlayer().getTransform();
+            Vector3 start = car.position;
+            var joystick = Object.FindObjectOfType<InputControllerJoystick>();
+            // facing the opponent's goal (-x), with the paddle 100 px below the centre: -z in the first half
+            Do("touch 220 120");
+            Do("wait 1");
+            Assert.Equal(new Vector3(0, -100, 0), joystick.direction);
+            Assert.True(car.forward.z < -0.2f && Vector3.Distance(start, car.position) > 2, car.forward + " " + car.position);
+            Do("release");
+            Do("wait 0.1");
+            Assert.Equal(Vector3.zero, joystick.direction);
+        }
+
+        [Fact]
         public void AGoalCountsForTheTeamThatScoredThenTheReplayRunsAndPlayRestarts()
         {
             Boot();
@@ -112,7 +131,7 @@ namespace Tests
             Do("GameUIController switchReplaySettings");
             Engine.Run(2.5f);
             BallIntoGoal(gc, 1);
-            Engine.Run(2.5f);
+            for (int i = 0; i < 125 && gc.game.status != EGameStatus.RUNNING; i++) Engine.Frame();
             Assert.Equal(EGameStatus.RUNNING, gc.game.status);
             Assert.True(Vector3.Distance(gc.ball.transform.position, new Vector3(0, 2.5f, 0)) < 1);
             Assert.DoesNotContain("panelReplay", Host.Shell.Screen());

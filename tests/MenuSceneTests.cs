@@ -197,6 +197,26 @@ namespace Tests
         }
 
         [Fact]
+        public void SwipingABriefingCarUpChangesItToTheNextUnlockedTypeThatMyTeamFields()
+        {
+            Boot();
+            ToFieldSelect();
+            Do("FieldSelectItem#5 selectField");
+            string screen = Do("FieldSelectSceneScript goToBriefingScene");
+            PlayerCapabilityData[] cars = PlayerCapabilityDataManager.getInstance().playerCapabilityDataList;
+            EPlayerType[] mine = Globals.selectedMyFootballTeam.playerTypes;
+            int index = Enumerable.Range(0, mine.Length).First(i => cars.Skip((int)mine[i] + 1).Any(c => !c.isLocked));
+            int next = Enumerable.Range((int)mine[index] + 1, cars.Length).First(t => !cars[t].isLocked);
+            Match at = Regex.Match(screen, index + @" car\d\d at ([\d.]+), ([\d.]+)");
+            Do("touch " + at.Groups[1] + " " + at.Groups[2] + " 0 40");
+            Do("release");
+            string car = "car" + (next + 1).ToString("00");
+            Assert.Contains(index + " " + car + " at", Do("wait 0.5"));
+            Do("BriefingSceneScript goToGameScene");
+            Assert.Contains(car + "(Clone)True-" + index, Do("wait 0.5"));
+        }
+
+        [Fact]
         public void GarageStepsThroughTheCarsWithTheirFactsAndBars()
         {
             Boot();

@@ -63,6 +63,9 @@ namespace Tests
             Vector3[] kickoff = my.players.Select(p => p.getTransform().position).ToArray();
             Vector3[] facing = my.players.Select(p => p.getTransform().forward).ToArray();
             IPlayer taker = my.getSelectedPlayer();
+            // the gas slider pulled below its centre: no throttle for the kickoff taker
+            Do("touch 1140 200");
+            Do("release");
 
             IPlayer chaser = opp.players.OrderBy(p => ToBall(p, gc)).First();
             Assert.True(ToBall(chaser, gc) > 9);

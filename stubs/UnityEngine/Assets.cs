@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's assets and devices: Resources (text and PNG files from the
 // Resources folder beside the program), TextAsset, Texture2D with a real pixel buffer, Sprite,
 // Material, Renderer, PlayerPrefs kept in one file, Input (settable by the host, idle by
-// default), Screen and Camera.
+// default; after each frame a touch rests and a lifted one is gone), Screen and Camera.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -233,6 +233,13 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode k) => keysDown.Contains(k);
         public static bool GetMouseButton(int b) => mouseButtons.Contains(b);
 
+        /// <summary>After a frame a touch rests (Stationary, no delta) and a lifted one is gone.</summary>
+        internal static void EndFrame()
+        {
+            touches = Array.FindAll(touches, t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled);
+            for (int i = 0; i < touches.Length; i++) { touches[i].phase = TouchPhase.Stationary; touches[i].deltaPosition = Vector2.zero; }
+        }
+
         internal static void Reset()
         {
             touches = new Touch[0]; acceleration = Vector3.zero; mousePosition = Vector3.zero;
@@ -270,6 +277,15 @@ namespace UnityEngine
             float nx = (p.x / Screen.width * 2 - 1) * tan * Screen.width / Screen.height;
             float ny = (p.y / Screen.height * 2 - 1) * tan;
             return new Ray(transform.position, transform.rotation * new Vector3(nx, ny, 1));
+        }
+
+        /// <summary>The screen point a world point shows at, the inverse of ScreenPointToRay; z is its depth.</summary>
+        public Vector3 WorldToScreenPoint(Vector3 p)
+        {
+            float tan = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+            Vector3 local = transform.InverseTransformPoint(p);
+            return new Vector3((local.x / local.z / tan * Screen.height / Screen.width + 1) / 2 * Screen.width,
+                (local.y / local.z / tan + 1) / 2 * Screen.height, local.z);
         }
     }
 }

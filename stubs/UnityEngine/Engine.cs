@@ -2,7 +2,7 @@
 // registers one builder per scene name (Engine.AddScene) and drives frames (Engine.Frame / Run).
 // Awake and OnEnable run as a script goes live on an active object. A frame: Start of new
 // scripts, FixedUpdate and a physics step per 0.02 s of scaled time, Update, coroutines,
-// LateUpdate, then destroys and scene loads.
+// LateUpdate, then the touches move on, destroys and scene loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -194,6 +194,7 @@ namespace UnityEngine
             RunStarts();
             RunCoroutines();
             Broadcast("LateUpdate");
+            Input.EndFrame();
             EndOfFrame();
         }
 

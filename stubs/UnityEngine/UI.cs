@@ -1,6 +1,7 @@
 // Stand-in for Unity's UI and event system (UnityEngine.UI, UnityEngine.EventSystems), kept
 // plain: Canvas, CanvasGroup, Text, Image, Button, Slider, GridLayoutGroup; EventSystem hit-tests
-// UI objects by their screen rectangles (RectTransform position and sizeDelta in pixels).
+// UI objects by their screen rectangles (RectTransform position and sizeDelta in pixels), and
+// hands the begin, moves and end of a touch to the drag handler under the finger where it began.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -68,6 +69,24 @@ namespace UnityEngine.EventSystems
     public class EventSystem : MonoBehaviour
     {
         public static EventSystem current => (EventSystem)FindObjectOfType(typeof(EventSystem));
+        Component dragged;
+
+        void Update()
+        {
+            foreach (Touch t in Input.touches)
+            {
+                var data = new PointerEventData(this) { position = t.position };
+                if (t.phase == TouchPhase.Began)
+                {
+                    var hits = new List<RaycastResult>();
+                    RaycastAll(data, hits);
+                    dragged = hits.Count > 0 ? (Component)hits[0].gameObject.GetComponentInParent<IDragHandler>() : null;
+                    (dragged as IBeginDragHandler)?.OnBeginDrag(data);
+                }
+                else if (t.phase == TouchPhase.Moved) (dragged as IDragHandler)?.OnDrag(data);
+                else if (t.phase == TouchPhase.Ended) { (dragged as IEndDragHandler)?.OnEndDrag(data); dragged = null; }
+            }
+        }
 
         /// <summary>Every active UI graphic whose screen rectangle holds the position, topmost first.</summary>
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
