@@ -1,5 +1,5 @@
 // The match: gameScene, the stadiums it loads, the canvas scene and the car and ball prefabs,
-// and the quick match's result screen.
+// and the result screens of a quick match and a multiplayer match.
 using System.Globalization;
 using JalderenUtils;
 using RensaVex;
@@ -20,6 +20,7 @@ namespace Host
             foreach (string field in new[] { "field1", "field2", "field3", "field4", "field6", "field9", "field11" })
                 Engine.AddScene(field, () => Stadium(field));
             Engine.AddScene("quickMatchFinishedScene", () => OneScript<QuickMatchFinishedSceneScript>("quickMatchFinished"));
+            Engine.AddScene("multiplayerMatchFinishedScene", () => OneScript<MultiplayerMatchFinishedSceneScript>("multiplayerMatchFinished"));
         }
 
         static void GameScene()

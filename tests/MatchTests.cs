@@ -160,6 +160,26 @@ namespace Tests
         }
 
         [Fact]
+        public void AMultiplayerMatchRunsNoRoundClockAndItsResultScreenStartsAnother()
+        {
+            Boot();
+            Do("StartSceneScript playMultiplayerGame");
+            Do("TeamSelectItem#1 selectTeam");
+            Do("TeamSelectSceneScript goToFieldSelectScene");
+            Do("FieldSelectItem#5 selectField");
+            Do("wait 0.5");
+            Assert.Contains("textGameType: MULTIPLAYER", Do("FieldSelectSceneScript goToBriefingScene"));
+            Do("wait 0.5");
+            Do("BriefingSceneScript goToGameScene");
+            string screen = Do("wait 3");
+            Assert.Contains("textGameTypeAndDay: MULTIPLAYER", screen);
+            Assert.Contains("panelInputJoystick", screen);
+            Assert.DoesNotContain("textTimer", screen);
+            Assert.Contains("-- screen: multiplayerMatchFinishedScene --", Do("GameController goToMatchFinishedScene"));
+            Assert.Contains("-- screen: gameScene", Do("MultiplayerMatchFinishedSceneScript goToGameScene"));
+        }
+
+        [Fact]
         public void QuickMatchCashRewardsTheWinTheMarginAndTheOpponentsPower()
         {
             Boot();
