@@ -70,7 +70,7 @@ public class ClothSimulation : MonoBehaviour {
 			float childLocalPositionY = child.localPosition.y;
 			// Each child is a quarter period ahead of the previous one, giving a travelling wave.
 			float childLocalPositionX = childsStartPositionX [i] + clothAmplitude * lose_time_velue * Mathf.Sin (1.5707964f * i + clothFrequency * Time.fixedTime);
-			float childLocalYawAngle = Mathf.Atan(clothAmplitude * lose_time_velue * Mathf.Cos(1.5707964f * i + clothFrequency * Time.fixedTime));
+			float childLocalYawAngle = Mathf.Atan(clothAmplitude * lose_time_velue * Mathf.Cos(1.5707964f * i + clothFrequency * Time.fixedTime)) * Mathf.Rad2Deg;
 			child.localPosition = new Vector3 (childLocalPositionX, childLocalPositionY, childLocalPositionZ);
 			child.localRotation = Quaternion.Euler (0f, childLocalYawAngle, 0f);
 		}

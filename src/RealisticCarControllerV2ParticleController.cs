@@ -13,9 +13,8 @@ public class RealisticCarControllerV2ParticleController : MonoBehaviour{
 			return;
 		}
 		if(nitroParticles == null){
-			// The buffers are fixed at 2 nitro and 4 jump slots. More points than that would
-			// overrun them.
-			nitroParticles = new Transform[2];
+			// One slot per point.
+			nitroParticles = new Transform[nitroPoints.Length];
 		}
 		for(int i = 0; i < nitroPoints.Length; i++){
 			if(nitroParticles[i] != null){
@@ -46,7 +45,7 @@ public class RealisticCarControllerV2ParticleController : MonoBehaviour{
 			return;
 		}
 		if(jumpParticles == null){
-			jumpParticles = new Transform[4];
+			jumpParticles = new Transform[jumpPoints.Length];
 		}
 		for(int i = 0; i < jumpPoints.Length; i++){
 			if(jumpParticles[i] != null){

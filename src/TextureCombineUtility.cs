@@ -60,6 +60,7 @@ public class TextureCombineUtility
         Texture2D newTexture = new Texture2D(width, height, TextureFormat.RGBA32, false);
         Color[] baseTexturePixels = aBaseTexture.GetPixels();
         Color[] toCopyTexturePixels = aToCopyTexture.GetPixels();
+        if (z == 4) Object.Destroy(aToCopyTexture);
 
         if (z % 4 == 0)
         {
@@ -130,7 +131,8 @@ public class TextureCombineUtility
 
             Texture2D aToCopyTexture=null;
 
-            // Rotates again for every coordinate whose z is 4, creating a new texture each time.
+            // Rotates again for every coordinate whose z is 4, creating a new texture each time
+            // and destroying it once its pixels are read.
             if(z==4)
             {
                 aToCopyTexture = Rotate90DegressTexture(aToCopyTextureBase);
@@ -143,6 +145,7 @@ public class TextureCombineUtility
             int w = aToCopyTexture.width;
             int h = aToCopyTexture.height;
             Color[] toCopyTexturePixels = aToCopyTexture.GetPixels();
+            if (z == 4) Object.Destroy(aToCopyTexture);
 
             if (z % 4 == 0)
             {
