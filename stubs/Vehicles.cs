@@ -1,8 +1,9 @@
 // Stand-ins for the vehicle-physics packages (RCC's RCCCarControllerV2 and RCCWheelCollider,
 // EVP's VehicleController, RTC's RTCTankController and RTCTankGunController) and for the
 // SteeringWheel UI control. Each is a plain vehicle that drives its own Rigidbody from its
-// inputs: gas pushes along forward up to maxspeed (km/h), braking slows and, in reverse gear or
-// at a standstill, drives backwards; steering turns in proportion to speed; the car stays upright.
+// inputs: gas pushes along forward up to maxspeed (km/h), and a tank's negative gas backwards;
+// braking slows and, for a car in reverse gear or at a standstill, drives backwards; steering
+// turns in proportion to speed; the car stays upright.
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -71,7 +72,7 @@ public class RTCTankController : PlainVehicle
 
     void FixedUpdate()
     {
-        if (engineRunning) Drive(gasInput - brakeInput, 0, 0, steerInput, true);
+        if (engineRunning) Drive(gasInput, brakeInput, 0, steerInput, true);
     }
 }
 

@@ -36,6 +36,11 @@ namespace Tests
                 }
                 Assert.Equal(positions.Max(p => Mathf.Abs(p.x)), Mathf.Abs(positions[0].x));
             }
+            // in every nine-player formation each player has a spot of its own
+            Team m = gc.myTeamAI.getTeam();
+            for (int f = 0; f < AIPositionGeneratorOLD.ninePlayerFormations.Length; f++)
+                Assert.Equal(9, AIPositionGeneratorOLD.calculateAllPlayerPositions(9, f, m.ball.transform.position, m.myKale.position, m.opponentKale.position,
+                    m.myLeftKornerPoint.position, m.myRightKornerPoint.position, m.ortaNokta.position, m.offenceCoef, false).Distinct().Count());
         }
 
         [Fact]

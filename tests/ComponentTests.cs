@@ -233,7 +233,8 @@ namespace Tests
             view.updateCamPos();
             Assert.Equal(Vector3.zero, view.cameraParentTransform.position);
             view.updateCamPos();
-            Assert.Equal(new Vector3(10, 1.2f, 5.5f), view.cameraParentTransform.position);
+            // the pivot's offset turned with the car, which faces +x
+            Assert.Equal(new Vector3(10.5f, 1.2f, 5), view.cameraParentTransform.position);
             Assert.Equal(car.rotation, view.cameraParentTransform.rotation);
             Assert.Equal(ECameraControllerType.DRIVER_VIEW, ((ICameraController)view).getCameraControllerType());
         }

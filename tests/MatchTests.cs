@@ -67,6 +67,9 @@ namespace Tests
 
             Engine.Run(3);
             Assert.Equal(EGameStatus.RUNNING, gc.game.status);
+            // my kickoff taker holds the ball: we attack and they defend
+            Assert.True(My(gc).teamHasTheBall);
+            Assert.Equal((true, false, false, true), (My(gc).isToAttack, My(gc).isToDefence, Opp(gc).isToAttack, Opp(gc).isToDefence));
             Assert.Matches(@"textTimer: 0:0[12]\n", Host.Shell.Screen());
             Assert.DoesNotContain("1st HALF", Host.Shell.Screen());
             Assert.True(Vector3.Distance(nearest.getTransform().position, gc.ball.transform.position) < before - 2);
@@ -96,6 +99,31 @@ namespace Tests
             Do("release");
             Do("wait 0.1");
             Assert.Equal(Vector3.zero, joystick.direction);
+            // a finger put down anew, away from where it was lifted, has not moved yet
+            Do("touch 900 600");
+            Assert.Equal(Vector2.zero, joystick.getUserInputs().deltaTouchPosition);
+        }
+
+        [Fact]
+        public void APassGoesToTheTeammateAheadOfMyCarAndFlagsNoOther()
+        {
+            Boot();
+            GameController gc = StartMatch(7, 60);
+            while (gc.game.status != EGameStatus.RUNNING) Engine.Frame();
+            Team my = My(gc);
+            Transform me = my.getSelectedPlayer().getTransform();
+            Assert.True(my.getSelectedPlayer().getBallMagnet().isBallMine());
+            // one teammate straight ahead, the others off to the side, the opponents far off
+            IPlayer[] mates = my.players.Where(p => !p.isSelectedPlayer() && p.getPlayerRole() != EPlayerRole.GOAL_KEEPER).ToArray();
+            IPlayer ahead = mates.Last();
+            for (int i = 0; i < mates.Length; i++)
+                mates[i].getTransform().position = me.position + (mates[i] == ahead ? me.forward * 10 : me.right * (10 + 3 * i));
+            foreach (IPlayer p in Opp(gc).players) p.getTransform().position += Vector3.forward * 200;
+
+            Do("InputControllerJoystick passPressed");
+            Do("InputControllerJoystick passReleased");
+            Assert.True(ahead.getBallMagnet().isBallMine());
+            Assert.All(mates, p => Assert.False(p.getBallAssistedToMe()));
         }
 
         [Fact]
@@ -164,7 +192,7 @@ namespace Tests
         {
             Boot();
             Do("StartSceneScript playMultiplayerGame");
-            Do("TeamSelectItem#1 selectTeam");
+            Assert.Contains("buttons: playButton", Do("TeamSelectItem#1 selectTeam"));
             Do("TeamSelectSceneScript goToFieldSelectScene");
             Do("FieldSelectItem#5 selectField");
             Do("wait 0.5");

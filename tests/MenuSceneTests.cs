@@ -208,7 +208,9 @@ namespace Tests
             int index = Enumerable.Range(0, mine.Length).First(i => cars.Skip((int)mine[i] + 1).Any(c => !c.isLocked));
             int next = Enumerable.Range((int)mine[index] + 1, cars.Length).First(t => !cars[t].isLocked);
             Match at = Regex.Match(screen, index + @" car\d\d at ([\d.]+), ([\d.]+)");
-            Do("touch " + at.Groups[1] + " " + at.Groups[2] + " 0 40");
+            // a finger put down on the car, then moved up
+            Do("touch " + at.Groups[1] + " " + at.Groups[2]);
+            Do("touch " + at.Groups[1] + " " + at.Groups[2] + " 0 20");
             Do("release");
             string car = "car" + (next + 1).ToString("00");
             Assert.Contains(index + " " + car + " at", Do("wait 0.5"));

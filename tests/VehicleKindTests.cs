@@ -50,9 +50,10 @@ namespace Tests
         /// Both teams of that kind: Team initializes them and the kickoff taker's magnet takes the
         /// ball; the opponent nearest the ball drives up to it; my selected car drives and turns on
         /// the gas and steer buttons, which reach the vehicle as its drive and steer inputs; the
-        /// team's reset puts my cars back where they kicked off.
+        /// team's reset puts my cars back where they kicked off; an AI car brakes for a target
+        /// ahead within its stop distance and reverses towards one behind it.
         /// </summary>
-        static void PlayAMatchOf(System.Func<Transform> prefab, System.Type playerType, System.Func<Transform, (float drive, float steer)> vehicleInputs)
+        static void PlayAMatchOf(System.Func<Transform> prefab, System.Type playerType, float stopAhead, System.Func<Transform, (float drive, float steer, float brake)> vehicleInputs)
         {
             Boot();
             GameController gc = MatchTests.StartMatch(4, 60, car: prefab);
@@ -80,7 +81,7 @@ namespace Tests
             Transform me = my.getSelectedPlayer().getTransform();
             Vector3 from = me.position, forward = me.forward;
             Engine.Run(1);
-            Assert.Equal((1f, 1f), vehicleInputs(me));
+            Assert.Equal((1f, 1f), (vehicleInputs(me).drive, vehicleInputs(me).steer));
             Assert.True(Vector3.Dot(me.position - from, forward) > 3);
             Assert.True(Vector3.Cross(forward, me.forward).y > 0.3f);
 
@@ -91,18 +92,28 @@ namespace Tests
                 Assert.True(Vector3.Distance(kickoff[i], my.players[i].getTransform().position) < 0.3f);
                 Assert.True(Vector3.Angle(facing[i], my.players[i].getTransform().forward) < 1);
             });
+
+            // the opponents' AI set aside, so that the target stays where it is put
+            gc.oppTeamAI.enabled = false;
+            IPlayer ai = opp.players[1];
+            Transform car = ai.getTransform();
+            float brake = 0, drive = 0;
+            for (int i = 0; i < 100 && brake < 1; i++) { ai.setTargetPosition(car.position + car.forward * stopAhead); Engine.Frame(); brake = vehicleInputs(car).brake; }
+            Assert.Equal(1, brake);
+            for (int i = 0; i < 400 && drive >= 0; i++) { ai.setTargetPosition(car.position - car.forward * 6); Engine.Frame(); drive = vehicleInputs(car).drive; }
+            Assert.True(drive < 0);
         }
 
         [Fact]
         public void AnEvpCarTeamIsInitializedChasesDrivesOnItsInputsAndIsResetToKickoff()
         {
-            PlayAMatchOf(EvpCar, typeof(EVP5Player), car => { var v = car.GetComponent<EVP.VehicleController>(); return (v.throttleInput, v.steerInput); });
+            PlayAMatchOf(EvpCar, typeof(EVP5Player), 4.3f, car => { var v = car.GetComponent<EVP.VehicleController>(); return (v.throttleInput, v.steerInput, v.brakeInput); });
         }
 
         [Fact]
         public void ATankTeamIsInitializedChasesDrivesOnItsInputsAndIsResetToKickoff()
         {
-            PlayAMatchOf(Tank, typeof(RealisticTankControllerPlayer), tank => { var t = tank.GetComponent<RTCTankController>(); return (t.gasInput, t.steerInput); });
+            PlayAMatchOf(Tank, typeof(RealisticTankControllerPlayer), 3, tank => { var t = tank.GetComponent<RTCTankController>(); return (t.gasInput, t.steerInput, t.brakeInput); });
         }
     }
 }

@@ -110,9 +110,6 @@ namespace RensaVex
                 new Vector2(0.85f, 0f)
             }
         };
-        /// <summary>
-        /// Some nine-player formations repeat an entry, so two players receive the same spot.
-        /// </summary>
         public static Vector2[][] ninePlayerFormations =
         {
             new Vector2[]
@@ -161,7 +158,7 @@ namespace RensaVex
                 new Vector2(0.7f, -0.5f),
                 new Vector2(0.7f, 0.5f),
                 new Vector2(0.75f, 0.5f),
-                new Vector2(0.1f, 0f)
+                new Vector2(0.8f, 0f)
             },
             new Vector2[]
             {
@@ -172,7 +169,7 @@ namespace RensaVex
                 new Vector2(0.7f, -0.5f),
                 new Vector2(0.7f, 0f),
                 new Vector2(0.7f, 0.5f),
-                new Vector2(0.85f, 0.3f),
+                new Vector2(0.85f, -0.3f),
                 new Vector2(0.85f, 0.3f)
             },
             new Vector2[]
@@ -195,7 +192,7 @@ namespace RensaVex
                 new Vector2(0.6f, -0.4f),
                 new Vector2(0.6f, 0f),
                 new Vector2(0.6f, 0.4f),
-                new Vector2(0.8f, 0.4f),
+                new Vector2(0.8f, -0.4f),
                 new Vector2(0.8f, 0f),
                 new Vector2(0.8f, 0.4f)
             },

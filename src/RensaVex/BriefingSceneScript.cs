@@ -216,9 +216,9 @@ namespace RensaVex
 			{
 				foreach (Touch touch in Input.touches)
 				{
-					if(touch.phase == TouchPhase.Began)
+					if(touch.phase == TouchPhase.Moved)
 					{
-						// Only the first touch that begins while the lock is clear changes a car;
+						// Only the first touch that moves while the lock is clear changes a car;
 						// the lock is cleared when a touch ends.
 						if(carChangeInputLocker == true)
 						{
@@ -239,8 +239,7 @@ namespace RensaVex
 							imageTooltip.gameObject.SetActive(false);
 							
 							// An upward swipe steps to the next unlocked type and a downward one
-							// to the previous; a touch with no vertical movement reloads the same
-							// type.
+							// to the previous; a move with no vertical part reloads the same type.
 							if(touch.deltaPosition.y > 0)
 							{
 								playerType = nextAvailablePlayer(tempPlayerItem.playerType);

@@ -48,9 +48,8 @@ namespace RensaVex {
 			
 			if(!target) return;
 			
-			// Adds the pivot's local offset in world axes without rotating it by the target, so
-			// the offset does not turn with the car.
-			cameraParentTransform.position = target.position + driverFrontPivot.localPosition;
+			// The pivot's local offset turns with the car.
+			cameraParentTransform.position = target.position + target.rotation * driverFrontPivot.localPosition;
 			cameraParentTransform.rotation =  target.rotation;
 		}
 

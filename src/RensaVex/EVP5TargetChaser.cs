@@ -159,10 +159,10 @@ namespace RensaVex
 
 			if (!backwardDirection) {
 				throttle = forwardInput;
-				brake = reverseInput;
+				brake = Mathf.Max(brake, reverseInput);
 			} else {
 				throttle = -reverseInput;
-				brake = 0;
+				brake = Mathf.Max(brake, 0);
 			}
 
 			vehicle.steerInput = steer;

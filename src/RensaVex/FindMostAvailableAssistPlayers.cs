@@ -107,6 +107,7 @@ namespace RensaVex
                     if (apd.angle < minAngleToPlayerForward)
                     {
                         arrivedPlayers.Add(myTeamPlayers[apd.index]);
+                        selectedIndex = apd.index;
                     }
                 }
             }
@@ -117,6 +118,7 @@ namespace RensaVex
                     if (apd.isCloseToOppKale)
                     {
                         arrivedPlayers.Add(myTeamPlayers[apd.index]);
+                        selectedIndex = apd.index;
                     }
                 }
             }
@@ -127,12 +129,12 @@ namespace RensaVex
                     if (!apd.isCloseToOppKale)
                     {
                         arrivedPlayers.Add(myTeamPlayers[apd.index]);
+                        selectedIndex = apd.index;
                     }
                 }
             }
 
-            // selectedIndex is always -1 here, so the first candidate is appended whenever any
-            // exist, and may then appear twice.
+            // With no candidate meeting the rule, the first candidate is taken.
             if (selectedIndex == -1 && availablePlayers.Count > 0)
             {
                 arrivedPlayers.Add(myTeamPlayers[availablePlayers[0].index]);

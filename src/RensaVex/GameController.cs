@@ -243,7 +243,7 @@ namespace RensaVex
 		
 		public void goalScored(bool isMyTeamGoalCollider) {
 			// The collider belongs to the team that conceded.
-			isMyTeamScoredGoal = !isMyTeamGoalCollider;
+			if (game.status == EGameStatus.RUNNING) isMyTeamScoredGoal = !isMyTeamGoalCollider;
 			
 			// The ball is notified on every hit, even when the goal is not counted.
 			ball.ballIsGoaled();

@@ -67,8 +67,8 @@ namespace RensaVex {
 
 
 		/// <summary>
-		/// Records where each finger first touched; it runs after controlInputMobile in Update, so
-		/// a touch's first delta is measured against its previous stored position.
+		/// Records where each finger first touched; it runs before controlInputMobile in Update, so
+		/// a touch's first delta is zero.
 		/// </summary>
 		protected void mobileInputAdjuster(){
 

@@ -34,8 +34,8 @@ namespace RensaVex{
 
 		void Update(){
 			if (selectedController) {
-				controlInputMobile ();
 				mobileInputAdjuster ();
+				controlInputMobile ();
 				// While the slider is dragged the press-ball state is frozen, and while press-ball
 				// is held the slider is ignored, so one touch cannot drive both.
 				if (!isGasSliderDragging) {

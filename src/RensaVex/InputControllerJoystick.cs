@@ -25,8 +25,8 @@ namespace RensaVex{
 
 		void Update(){
 			if (selectedController) {
-				controlInputMobile ();
 				mobileInputAdjuster ();
+				controlInputMobile ();
 				// Both outputs are cleared first each frame so they fall back to zero when the
 				// branch that sets them is skipped.
 				userInputs.isToPressBall = false;

@@ -25,8 +25,8 @@ namespace RensaVex{
 
 		void Update(){
 			if (selectedController) {
-				controlInputMobile ();
 				mobileInputAdjuster ();
+				controlInputMobile ();
 				controlPressBall ();
 				userInputs.isToPressBall = isPressBallPressed;
 

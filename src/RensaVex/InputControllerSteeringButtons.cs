@@ -19,8 +19,8 @@ namespace RensaVex{
 
 		void Update(){
 			if (selectedController) {
-				controlInputMobile ();
 				mobileInputAdjuster ();
+				controlInputMobile ();
 				controlPressBall ();
 				userInputs.isToPressBall = isPressBallPressed;
 

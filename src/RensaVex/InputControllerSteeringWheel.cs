@@ -26,8 +26,8 @@ namespace RensaVex{
 		/// </summary>
 		void Update(){
 			if (selectedController) {
-				controlInputMobile ();
 				mobileInputAdjuster ();
+				controlInputMobile ();
 				controlPressBall ();
 				userInputs.isToPressBall = isPressBallPressed;
 

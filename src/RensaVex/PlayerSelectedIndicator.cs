@@ -32,12 +32,11 @@ public class PlayerSelectedIndicator : MonoBehaviour{
 
 	void Start(){
 
-		// isDirectionActive and isToCatchTheBall start true while both renderers start disabled.
-		// So the first showDirectionIndicator(true) is ignored, and the first
-		// setSelectedIndicatorMaterial(false) swaps to the normal material.
+		// isToCatchTheBall starts true, so the first setSelectedIndicatorMaterial(false) swaps to
+		// the normal material.
 		initialized = false;
 		isActive = false;
-		isDirectionActive = true;
+		isDirectionActive = false;
 		isToCatchTheBall = true;
 		
 		selectedIndicator.enabled = false;

@@ -125,7 +125,7 @@ public class RealisticCarControllerV2BallMagnet : MonoBehaviour, IPlayerBallMagn
 		}
 		controlOnumdekiNokta();
 		if(player.getCapabilites().ballIsFixableToOnumdekiNokta){
-			if(!ballMine && !player.getTeam().teamHasTheBall){
+			if(ballMine || !player.getTeam().teamHasTheBall){
 				controlIfBallIsMineFixable();
 			}
 		}else{

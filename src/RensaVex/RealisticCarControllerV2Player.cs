@@ -19,6 +19,7 @@ namespace RensaVex {
     public bool isJumped = false;
     private float floorYposition = 0;
     private bool isFlatField = false;
+    private float overturnedTime = 0;
     
     public int getPlayerIndex() {
       return playerIndex;
@@ -228,7 +229,7 @@ namespace RensaVex {
     public void resetPlayer() {
 
       carController.getRigidBody().velocity = Vector3.zero;
-      carController.getRigidBody().velocity = Vector3.zero;
+      carController.getRigidBody().angularVelocity = Vector3.zero;
       
       transform.position = startPosition;
       transform.rotation = startRotation;
@@ -540,27 +541,25 @@ namespace RensaVex {
       if(ye < 5) {
         if(transform.eulerAngles.z < 300) {
           if(transform.eulerAngles.z > 60) {
-            // resetTime is shared with the shot lockout, so this overturn timer also affects
-            // shootBall.
-            resetTime += Time.deltaTime;
+            overturnedTime += Time.deltaTime;
 
-            if(resetTime > 1.5f) {
+            if(overturnedTime > 1.5f) {
               transform.rotation = Quaternion.identity;
               // Lifting by 3 units keeps the righted car from clipping into the ground.
               transform.position = new Vector3(transform.position.x,transform.position.y + 3,transform.position.z);
-              resetTime = 0;
+              overturnedTime = 0;
             }
           }
         }
 
         if(transform.eulerAngles.x < 300) {
           if(transform.eulerAngles.x > 60) {
-            resetTime += Time.deltaTime;
+            overturnedTime += Time.deltaTime;
 
-            if(resetTime > 1.5f) {
+            if(overturnedTime > 1.5f) {
               transform.rotation = Quaternion.identity;
               transform.position = new Vector3(transform.position.x,transform.position.y + 3,transform.position.z);
-              resetTime = 0;
+              overturnedTime = 0;
             }
           }
         }

@@ -139,6 +139,8 @@ namespace RensaVex {
           } else {
             steerInput = -1 * Mathf.Min(1f,Mathf.Abs(currentSteerAngle) / 120f);
           }
+        } else {
+          steerInput = 0f;
         }
       } else {
         forwardInput = 0;

@@ -134,19 +134,17 @@ namespace RensaVex
 
 			if (!backwardDirection) {
 				throttle = forwardInput;
-				brake = reverseInput;
+				brake = Mathf.Max(brake, reverseInput);
 			} else {
 				throttle = -reverseInput;
-				brake = 0;
+				brake = Mathf.Max(brake, 0);
 			}
 
 
 
 
 			tankController.steerInput = steer;
-			// Gas receives forwardInput directly, so the computed throttle, including reverse, is
-			// not applied.
-			tankController.gasInput = forwardInput;
+			tankController.gasInput = throttle;
 			tankController.brakeInput = brake;
 		}
 

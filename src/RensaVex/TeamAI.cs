@@ -145,12 +145,16 @@ namespace RensaVex
 				if (team.gameStatus != ETeamGameStatus.OFFENCE) {
 					team.gameStatus = ETeamGameStatus.OFFENCE;
 					team.gameStatusSetTime = Time.time;
+					team.isToAttack = true;
+					team.isToDefence = false;
 				}
 				team.lastBallInMyTeamTime = Time.time;
 			} else if (team.opponentTeam.teamHasTheBall) {
 				if (team.gameStatus != ETeamGameStatus.DEFENCE) {
 					team.gameStatus = ETeamGameStatus.DEFENCE;
 					team.gameStatusSetTime = Time.time;
+					team.isToAttack = false;
+					team.isToDefence = true;
 				}
 			} else {
 				if ((team.gameStatus == ETeamGameStatus.OFFENCE)

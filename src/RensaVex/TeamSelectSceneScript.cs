@@ -233,7 +233,7 @@ namespace RensaVex
 					textMyTeamNameChampMatch.text = footballTeam.longName;
 					textMyTeamWorldRankChampMatch.text = "worldrank:" + footballTeam.worldRank;
 					isMyTeamSelected = true;
-
+					playButton.gameObject.SetActive(true);
 				}
 			} 
 			else if(chooseStatus == 1) 
