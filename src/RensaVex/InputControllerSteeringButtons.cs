@@ -88,21 +88,26 @@ namespace RensaVex{
 			userInputs.isToChangeCar = true;
 		}
 
+		bool steerLeftHeld, steerRightHeld;
+
 		public void steerLeftPressed(){
+			steerLeftHeld = true;
 			userInputs.steerInput = -1;
 		}
 		/// <summary>
-		/// Releasing either side sets steer to 0, so releasing one button while the other is still
-		/// held stops steering.
+		/// Releasing one side steers to the other while its button is still held, else to 0.
 		/// </summary>
 		public void steerLeftReleased(){
-			userInputs.steerInput = 0;
+			steerLeftHeld = false;
+			userInputs.steerInput = steerRightHeld ? +1 : 0;
 		}
 		public void steerRightPressed(){
+			steerRightHeld = true;
 			userInputs.steerInput = +1;
 		}
 		public void steerRightReleased(){
-			userInputs.steerInput = 0;
+			steerRightHeld = false;
+			userInputs.steerInput = steerLeftHeld ? -1 : 0;
 		}
 
 		public void jump(){
