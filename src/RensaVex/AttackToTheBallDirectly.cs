@@ -42,9 +42,9 @@ namespace RensaVex
                 {
                     float oppAngle = Vector3.Angle(oppPlayer.getTransform().forward, player.getTransform().forward);
 
-                    Vector3 targetPos = ballPosition - player.getTransform().position;
-                    targetPos.Normalize();
-                    float myAngleToBall = Vector3.Angle(targetPos, player.getTransform().forward);
+                    Vector3 directionToBall = ballPosition - player.getTransform().position;
+                    directionToBall.Normalize();
+                    float myAngleToBall = Vector3.Angle(directionToBall, player.getTransform().forward);
                     // Only when both face the same way within 5 degrees and the ball is straight
                     // ahead is a new random side picked and its time stamped.
                     if (oppAngle < 5 && myAngleToBall < 5)

@@ -191,16 +191,16 @@ namespace RensaVex
 				if (inputController.userInputs.inputControllerType == EInputControllerType.JOYSTICK) {
 					Vector2 direction = inputController.userInputs.joystickDirection;
 					if (Mathf.Abs (direction.y) > 0 || Mathf.Abs (direction.x) > 0) {
-						Vector3 force = new Vector3(0, 0, 0);
-						force.z += direction.y;
-						force.x += direction.x;
+						Vector3 jsDirection = new Vector3(0, 0, 0);
+						jsDirection.z += direction.y;
+						jsDirection.x += direction.x;
 						// In rounds 1 and 3 the stick maps directly to world axes; otherwise it is
 						// inverted, matching the side the team plays from.
 						if (RensaVexGameGlobals.getInstance ().gameRound == 1 || RensaVexGameGlobals.getInstance ().gameRound == 3) {
-							targetPosition = transform.position + (force);
+							targetPosition = transform.position + (jsDirection);
 							Debug.Log ("ZZZ1111:" + Time.time);
 						} else {
-							targetPosition = transform.position + (-(force));
+							targetPosition = transform.position + (-(jsDirection));
 							Debug.Log ("ZZZ2222:" + Time.time);
 						}
 						

@@ -188,9 +188,9 @@ namespace RensaVex{
 			textFieldSize.text=field.sizeText;
 			textFieldSizeBack.text=textFieldSize.text;
 			
-			float halfTimeMins = Mathf.Ceil((float)field.halfTime);
-			float halfTimeMinsFirstPart = Mathf.Floor(halfTimeMins/60);
-			float halfTimeMinsSecPart = halfTimeMins%60;	
+			float halfTimeSeconds = Mathf.Ceil((float)field.halfTime);
+			float halfTimeMinsFirstPart = Mathf.Floor(halfTimeSeconds/60);
+			float halfTimeMinsSecPart = halfTimeSeconds%60;	
 			string halfTimeMinsSecPartStr=string.Empty;
 			if(halfTimeMinsSecPart<10){
 				halfTimeMinsSecPartStr=""+halfTimeMinsFirstPart+":0"+halfTimeMinsSecPart;	

@@ -84,13 +84,13 @@ namespace RensaVex
                 apd.distance = dist;
 
                 // Angles are measured on the ground plane so height does not change the result.
-                Vector3 oppPlayerDirection = myTeamPlayers[i].getTransform().position - player.getTransform().position;
-                oppPlayerDirection.y = 0;
-                oppPlayerDirection.Normalize();
+                Vector3 assistPlayerDirection = myTeamPlayers[i].getTransform().position - player.getTransform().position;
+                assistPlayerDirection.y = 0;
+                assistPlayerDirection.Normalize();
                 Vector3 playerDirection = player.getTransform().forward;
                 playerDirection.y = 0;
                 playerDirection.Normalize();
-                float angle = Vector3.Angle(playerDirection, oppPlayerDirection);
+                float angle = Vector3.Angle(playerDirection, assistPlayerDirection);
                 apd.angle = angle;
 
                 availablePlayers.Add(apd);

@@ -19,8 +19,8 @@ namespace RensaVex
             float minDistance = Vector3.Distance(player.getTransform().position, pos);
             for (int i = 0; i < team.opponentTeam.players.Length; i++)
             {
-                Vector3 a = (team.opponentTeam.players[i].getCurrentSpeed() * 1) + team.opponentTeam.players[i].getTransform().position;
-                float dist = Vector3.Distance(player.getTransform().position, a);
+                Vector3 estimatedOppPlayerPos = (team.opponentTeam.players[i].getCurrentSpeed() * 1) + team.opponentTeam.players[i].getTransform().position;
+                float dist = Vector3.Distance(player.getTransform().position, estimatedOppPlayerPos);
                 // Only opponents whose position one speed step ahead is within an eighth of the
                 // field length of this player count.
                 if (dist > team.fieldLength / 8)

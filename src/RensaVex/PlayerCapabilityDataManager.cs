@@ -204,9 +204,9 @@ namespace RensaVex
 
 				playerCapabilityDataList[i - 1].playerPosition = carData[9];
 
-				int matchPower = 5;
-				if (System.Int32.TryParse(carData[10], out matchPower))
-					playerCapabilityDataList[i - 1].playerPower = matchPower;
+				int playerPower = 5;
+				if (System.Int32.TryParse(carData[10], out playerPower))
+					playerCapabilityDataList[i - 1].playerPower = playerPower;
 				else
 					playerCapabilityDataList[i - 1].playerPower = 5;
 

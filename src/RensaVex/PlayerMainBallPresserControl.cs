@@ -25,8 +25,8 @@ namespace RensaVex
 					difference.Normalize ();
 					// This point lies three ball radii from the ball toward my goal. If the car is
 					// closer to it than to the ball, the car is already goal-side.
-					Vector3 myKaleToBallPlus5 = playerTeam.ball.transform.position + difference * playerTeam.ball.ballRadius * 3;
-					if (Vector3.Distance (player.getTransform ().position, myKaleToBallPlus5) < Vector3.Distance (player.getTransform ().position, playerTeam.ball.transform.position)) {
+					Vector3 pointFromBallToMyKale = playerTeam.ball.transform.position + difference * playerTeam.ball.ballRadius * 3;
+					if (Vector3.Distance (player.getTransform ().position, pointFromBallToMyKale) < Vector3.Distance (player.getTransform ().position, playerTeam.ball.transform.position)) {
 						Vector3 lineFromOpponentKale = playerTeam.ball.transform.position - playerTeam.opponentKale.position;
 						lineFromOpponentKale.Normalize ();
 						// The car aims behind the ball on the line from the opponent goal. With
@@ -52,10 +52,10 @@ namespace RensaVex
 				
 				// direct to me
 				float distanceToMyKale = Vector3.Distance(player.getTransform().position, playerTeam.myKale.position);
-				Vector3 vectorToMyKale = (playerTeam.ball.transform.position - playerTeam.myKale.position);
+				Vector3 vectorFromMyKaleToBall = (playerTeam.ball.transform.position - playerTeam.myKale.position);
 				// This point lies on the goal-to-ball ray, at the same distance from my goal as
 				// the car, so the car blocks the return path without driving backwards.
-				Vector3 pointOnBallToMyKaleAndMyself = playerTeam.myKale.position + distanceToMyKale * vectorToMyKale.normalized;
+				Vector3 pointOnBallToMyKaleAndMyself = playerTeam.myKale.position + distanceToMyKale * vectorFromMyKaleToBall.normalized;
 				
 				GoToPosition.go(player, pointOnBallToMyKaleAndMyself);
 				return;
@@ -72,13 +72,13 @@ namespace RensaVex
 		private static Vector3 actGoalKeeperAndAttackerBallBetweenKaleAndMeRealPhysicsMatchLOGICMAXIMO(IPlayer player) {
 			Debug.Log ("XXX1111" + Time.time);
 			
-			Vector3 normalizedDirectionOfKaleRed = (player.getTeam ().ball.transform.position - player.getTransform ().position).normalized;
+			Vector3 normalizedSideDirection = (player.getTeam ().ball.transform.position - player.getTransform ().position).normalized;
 			
-			normalizedDirectionOfKaleRed.y = 0;
-			normalizedDirectionOfKaleRed = Quaternion.AngleAxis (90f, Vector3.up) * normalizedDirectionOfKaleRed;
+			normalizedSideDirection.y = 0;
+			normalizedSideDirection = Quaternion.AngleAxis (90f, Vector3.up) * normalizedSideDirection;
 			
-			Vector3 ballLeftPoint = player.getTeam ().ball.transform.position - normalizedDirectionOfKaleRed * 2;
-			Vector3 ballRightPoint = player.getTeam ().ball.transform.position + normalizedDirectionOfKaleRed * 2;
+			Vector3 ballLeftPoint = player.getTeam ().ball.transform.position - normalizedSideDirection * 2;
+			Vector3 ballRightPoint = player.getTeam ().ball.transform.position + normalizedSideDirection * 2;
 			
 			Vector3 leftPlayerPoint = ballLeftPoint + (player.getTransform ().position - ballLeftPoint).normalized * 1.3f;
 			Vector3 rightPlayerPoint = ballRightPoint + (player.getTransform ().position - ballRightPoint).normalized * 1.3f;
@@ -87,10 +87,10 @@ namespace RensaVex
 			Vector3 normalizedDirectionOfBallToLeft = (player.getTeam ().ball.transform.position - leftPlayerPoint).normalized;
 			Vector3 normalizedDirectionOfBallToRight = (player.getTeam ().ball.transform.position - rightPlayerPoint).normalized;
 			
-			Vector3 normalizedDirectionOfBallToOpponent = (player.getTeam ().myKale.transform.position - player.getTeam ().ball.transform.position).normalized;
+			Vector3 normalizedDirectionOfBallToMyKale = (player.getTeam ().myKale.transform.position - player.getTeam ().ball.transform.position).normalized;
 			
-			if (Mathf.Abs (Vector3.Angle (normalizedDirectionOfBallToLeft, normalizedDirectionOfBallToOpponent)) >
-				Mathf.Abs (Vector3.Angle (normalizedDirectionOfBallToRight, normalizedDirectionOfBallToOpponent))) {
+			if (Mathf.Abs (Vector3.Angle (normalizedDirectionOfBallToLeft, normalizedDirectionOfBallToMyKale)) >
+				Mathf.Abs (Vector3.Angle (normalizedDirectionOfBallToRight, normalizedDirectionOfBallToMyKale))) {
 				return leftPlayerPoint;
 			} else
 				return rightPlayerPoint;

@@ -74,19 +74,19 @@ public class PlayerSelectedIndicator : MonoBehaviour{
 		if(playerToIndicate != null){
 			transform.position = new Vector3(playerToIndicate.getTransform().position.x, floorYposition, playerToIndicate.getTransform().position.z);
 			if(!isFlatField){
-				RaycastHit raycastEsconse;
+				RaycastHit hit;
 				// Casts down from 100 units above with a 1000-unit range, against the terrain
 				// layer only. If it misses, the ring stays at the last known floor height.
-				if(Physics.Raycast(transform.position+new Vector3(0, 100, 0), -Vector3.up, out raycastEsconse, 1000, LayerMask.GetMask("terrainLayer"))){
-					floorYposition = raycastEsconse.point.y;
+				if(Physics.Raycast(transform.position+new Vector3(0, 100, 0), -Vector3.up, out hit, 1000, LayerMask.GetMask("terrainLayer"))){
+					floorYposition = hit.point.y;
 					// A 0.15 offset along the surface normal keeps the ring from z-fighting with
 					// the ground.
-					transform.position = raycastEsconse.point+raycastEsconse.normal*0.15f;
-					transform.LookAt(raycastEsconse.point+raycastEsconse.normal*10);
+					transform.position = hit.point+hit.normal*0.15f;
+					transform.LookAt(hit.point+hit.normal*10);
 					// Looking along the normal points the ring's forward axis up. The 90° pitch
 					// turns a flat mesh to lie on the slope.
 					transform.Rotate(90,0,0);
-					setToLookToTargetPos(raycastEsconse.normal);
+					setToLookToTargetPos(hit.normal);
 				}
 			}else{
 				setToLookToTargetPos(Vector3.up);
@@ -101,11 +101,11 @@ public class PlayerSelectedIndicator : MonoBehaviour{
 		jalderenDirectionIndicatorParentTransform.LookAt(bakilacakYer, transform.up);
 
 		if(!isFlatField){
-			RaycastHit raycastEsconse6;
+			RaycastHit hit;
 			// Re-projects the arrow tip onto the terrain below the takoz anchor. The start is 500
 			// up so it clears high ground.
-			if(Physics.Raycast(jalderenDirectionIndicatorTransformTakoz.position+new Vector3(0, 500, 0), -Vector3.up, out raycastEsconse6, 1000, LayerMask.GetMask("terrainLayer"))){
-				jalderenDirectionIndicatorTransform.position = raycastEsconse6.point+raycastEsconse6.normal*0.15f;
+			if(Physics.Raycast(jalderenDirectionIndicatorTransformTakoz.position+new Vector3(0, 500, 0), -Vector3.up, out hit, 1000, LayerMask.GetMask("terrainLayer"))){
+				jalderenDirectionIndicatorTransform.position = hit.point+hit.normal*0.15f;
 				
 				Vector3 direction = (jalderenDirectionIndicatorTransform.position - jalderenDirectionIndicatorParentTransform.position).normalized;
 

@@ -52,14 +52,14 @@ namespace RensaVex
 			textMatchTotalScore.text = ""+RensaVexQuickMatchManager.getInstance().lastMatchTotalScore;
 			textEarnedCash.text = ""+RensaVexQuickMatchManager.getInstance().lastMatchEarnedCash;
 			
-			Texture2D myTextureFlag = (Texture2D)Resources.Load("teams/flags/"+(RensaVexGameGlobals.getInstance().selectedMyFootballTeam.flagId+1), typeof(Texture2D));
-			Sprite mySprite = Sprite.Create(myTextureFlag, new Rect(0,0,myTextureFlag.width,myTextureFlag.height), new Vector2(0.5f, 0.5f));
-			flagMyTeamChampMatch.sprite = mySprite;
+			Texture2D flagTexture = (Texture2D)Resources.Load("teams/flags/"+(RensaVexGameGlobals.getInstance().selectedMyFootballTeam.flagId+1), typeof(Texture2D));
+			Sprite flagSprite = Sprite.Create(flagTexture, new Rect(0,0,flagTexture.width,flagTexture.height), new Vector2(0.5f, 0.5f));
+			flagMyTeamChampMatch.sprite = flagSprite;
 			
 			
-			myTextureFlag = (Texture2D)Resources.Load("teams/flags/"+(RensaVexGameGlobals.getInstance().selectedOppFootballTeam.flagId+1), typeof(Texture2D));
-			mySprite = Sprite.Create(myTextureFlag, new Rect(0,0,myTextureFlag.width,myTextureFlag.height), new Vector2(0.5f, 0.5f));
-			flagOppTeamChampMatch.sprite = mySprite;
+			flagTexture = (Texture2D)Resources.Load("teams/flags/"+(RensaVexGameGlobals.getInstance().selectedOppFootballTeam.flagId+1), typeof(Texture2D));
+			flagSprite = Sprite.Create(flagTexture, new Rect(0,0,flagTexture.width,flagTexture.height), new Vector2(0.5f, 0.5f));
+			flagOppTeamChampMatch.sprite = flagSprite;
 		}
 	}
 }

@@ -122,13 +122,13 @@ namespace RensaVex {
         return;
       }
 
-      float nahpDamp = 1f;
+      float distanceDamp = 1f;
 
       if(distance > 0f) {
         
         // Scales power with range: 0.15 at distance 0, rising to the 1.0 cap at 93.5 (0.85 × 110);
         // for example, distance 55 gives 0.65.
-        nahpDamp = 0.15f + Mathf.Min(0.85f,distance/110f);
+        distanceDamp = 0.15f + Mathf.Min(0.85f,distance/110f);
       } else {
         // With no distance given, the aim is pulled toward the opponent goal instead of scaling
         // power.
@@ -156,7 +156,7 @@ namespace RensaVex {
 
 
       // Final power is capped by the shooter's shootPower whatever damp the caller passes.
-      damp = Mathf.Min(damp*nahpDamp,getCapabilites().shootPower);
+      damp = Mathf.Min(damp*distanceDamp,getCapabilites().shootPower);
 
       vehicleBallMagnet.shootBall(shootDirection,damp,heightDamp);
 

@@ -254,12 +254,12 @@ namespace RensaVex {
         return;
       }
       if(player.getTeam().teamHasTheBall) {
-        IPlayer d = player.getTeam().players[player.getTeam().playerHasTheBallIndex];
-        float distance = Vector3.Distance(transform.position,d.getTransform().position);
+        IPlayer playerHasTheBall = player.getTeam().players[player.getTeam().playerHasTheBallIndex];
+        float distance = Vector3.Distance(transform.position,playerHasTheBall.getTransform().position);
 
         if(distance < 5f) {
           // Moves the target 5 units straight away from the ball carrier when within 5.
-          targetPosition = transform.position + (transform.position - d.getTransform().position).normalized * 5f;
+          targetPosition = transform.position + (transform.position - playerHasTheBall.getTransform().position).normalized * 5f;
         }
       }
     }

@@ -76,8 +76,8 @@ namespace RensaVex
 				dir.y = dir.y * 0.1f;
 				// Pull grows with distance, e.g. 2 units away gives 1000 * 2.5 = 2500 along the
 				// direction.
-				float distance = 0.5f + Vector3.Distance (ball.transform.position, onumdekiNokta);
-				ball.getRigidBody ().AddForce (dir * 1000 * distance);
+				float forceDamp = 0.5f + Vector3.Distance (ball.transform.position, onumdekiNokta);
+				ball.getRigidBody ().AddForce (dir * 1000 * forceDamp);
 			}
 			// Possession counts only within 1.5 units, and the start time is taken on the first
 			// step the ball becomes close enough.

@@ -997,7 +997,7 @@ namespace RensaVex{
 							gTeamList[i].footballTeam = RensaVexGameGlobals.getInstance().selectedMyFootballTeam;
 							gMyTeamId = gTeamList[i].id;
 						}else{
-							int addedWhich = selectRandomTeamForGroup(assumedPowers[addedTeamCountList[k - 1]], addedFootballTeamList);
+							int addedWhich = selectNearestPowerTeamForGroup(assumedPowers[addedTeamCountList[k - 1]], addedFootballTeamList);
 							gTeamList[i].footballTeam = gFootballTeamList[addedWhich];
 						}
 						// The exclusion list holds football team ids, which equal array indexes
@@ -1395,10 +1395,10 @@ namespace RensaVex{
         }		
 		
 		/// <summary>
-		/// Despite the name this is deterministic. It returns the first unused team with the power
-		/// nearest to assumedPower, and index 0 when every team is excluded.
+		/// Returns the first unused team with the power nearest to assumedPower, and index 0 when
+		/// every team is excluded.
 		/// </summary>
-		private int selectRandomTeamForGroup(int assumedPower, List<int> excludeIndexes){			
+		private int selectNearestPowerTeamForGroup(int assumedPower, List<int> excludeIndexes){			
 			int diff = int.MaxValue;
 			int foundIndex = 0;
 			for(int i = 0; i < gFootballTeamList.Length; i++){

@@ -19,8 +19,8 @@ namespace RensaVex
 
 
             // The shooting range is the field length divided by the capability ratio.
-            float distanceToKale = playerTeam.fieldLength / playerTeam.getCapabilites().shootDistanceFieldRatio;
-            if (distance > distanceToKale)
+            float maxShootDistance = playerTeam.fieldLength / playerTeam.getCapabilites().shootDistanceFieldRatio;
+            if (distance > maxShootDistance)
             {
                 return false;
             }

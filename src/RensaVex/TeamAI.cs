@@ -371,9 +371,9 @@ namespace RensaVex
 				// if auto goal keeper is on
 				if (!this.team.isGoalKeeperFixed) {
 					// determine goal keeper using distance
-					int goalKeeperPlayData = FindTheNearestPlayerToThePoint.find (this.team.players, this.team.myKale.transform.position, null, true);
-					if (goalKeeperPlayData != -1) {
-						goalKeeperIndex = goalKeeperPlayData;
+					int nearestToKaleIndex = FindTheNearestPlayerToThePoint.find (this.team.players, this.team.myKale.transform.position, null, true);
+					if (nearestToKaleIndex != -1) {
+						goalKeeperIndex = nearestToKaleIndex;
 					}
 				}
 				this.team.players [goalKeeperIndex].setPlayerRole (EPlayerRole.GOAL_KEEPER);
