@@ -155,7 +155,7 @@ namespace RensaVex
 			for (int i = 0; i < playerCount; i++)
 			{
 				//player item instantiate ediliyor
-				playerItemTransforms[i] = Instantiate(playerItemPrebab,formation[i],Quaternion.identity)as Transform;
+				playerItemTransforms[i] = Instantiate(playerItemPrebab,formation[i],Quaternion.identity);
 				
 				Transform playerItemTransform = playerItemTransforms[i];
 				playerItemTransform.name = playerItemTransform.name + "-" + i;
@@ -196,7 +196,7 @@ namespace RensaVex
 			
 			// The player type is used as the index into playerPrefabs, so the prefab order must
 			// match the EPlayerType values.
-			Transform newPlayer = Instantiate(playerPrefabs[(int)type], playerItem.transform.position, playerRotation) as Transform;
+			Transform newPlayer = Instantiate(playerPrefabs[(int)type], playerItem.transform.position, playerRotation);
 			newPlayer.parent = playerItem.transform;
 				
 			if(existingPlayerDestroyed)

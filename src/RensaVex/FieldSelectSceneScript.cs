@@ -188,7 +188,7 @@ namespace RensaVex{
 			textFieldSize.text=field.sizeText;
 			textFieldSizeBack.text=textFieldSize.text;
 			
-			float halfTimeSeconds = Mathf.Ceil((float)field.halfTime);
+			float halfTimeSeconds = Mathf.Ceil(field.halfTime);
 			float halfTimeMinsFirstPart = Mathf.Floor(halfTimeSeconds/60);
 			float halfTimeMinsSecPart = halfTimeSeconds%60;	
 			string halfTimeMinsSecPartStr=string.Empty;

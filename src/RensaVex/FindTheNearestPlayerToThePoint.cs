@@ -41,7 +41,7 @@ namespace RensaVex
                 {
                     // Projects at least 10 units along the velocity: speed 4 moves the point 10,
                     // speed 15 moves it 15; a zero speed adds nothing.
-                    playerPos += players[i].getCurrentSpeed().normalized * Mathf.Max(10, (float)players[i].getCurrentSpeed().magnitude);
+                    playerPos += players[i].getCurrentSpeed().normalized * Mathf.Max(10, players[i].getCurrentSpeed().magnitude);
                 }
 
                 float dist = Vector3.Distance(pos, playerPos);

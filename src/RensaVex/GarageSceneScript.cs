@@ -89,7 +89,7 @@ namespace RensaVex
 		
 		//private methods
 		void initPlayerItem (){
-			playerTransform = Instantiate(playerItemPrebab, new Vector3(0,0,0),Quaternion.identity) as Transform;
+			playerTransform = Instantiate(playerItemPrebab, new Vector3(0,0,0),Quaternion.identity);
 			playerTransform.parent = parentCylinder;
 			
 			garagePlayerItem = playerTransform.GetComponent<GaragePlayerItem>();
@@ -104,7 +104,7 @@ namespace RensaVex
 				Destroy (playerItem.player.gameObject);
 			}
 			
-			Transform playerObject = Instantiate(playerPrefabs[(int)type],playerItem.transform.position,playerItem.transform.rotation) as Transform;
+			Transform playerObject = Instantiate(playerPrefabs[(int)type],playerItem.transform.position,playerItem.transform.rotation);
 			playerObject.parent = playerItem.transform;
 			playerItem.player = playerObject;
 			

@@ -46,7 +46,7 @@ namespace RensaVex
 
 				// Cloning gameObject also copies this component; the clone stays uninitialized, so
 				// its FixedUpdate returns early.
-				replayObject = (GameObject)Instantiate (gameObject, transform.position, transform.rotation);
+				replayObject = Instantiate (gameObject, transform.position, transform.rotation);
 
 				resetReplayVectorsAndObjects ();
 				initialized = true;

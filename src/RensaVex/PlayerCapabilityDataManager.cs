@@ -72,7 +72,7 @@ namespace RensaVex
 
 			// Maps team power onto a power scale of 5 to 10, capped at 10. For example, half of
 			// MAX_TEAM_POWER gives 5 + 5 * 0.5 = 7.5, truncated to 7.
-			int matchPower = ((int)(5 + (float)(5) * Mathf.Min(1, (float)teamPower/(float)FootballTeam.MAX_TEAM_POWER)));
+			int matchPower = ((int)(5 + 5 * Mathf.Min(1, (float)teamPower/FootballTeam.MAX_TEAM_POWER)));
 			foreach (PlayerCapabilityData playerCapabilityData in playerCapabilityDataList)
 			{
 				// Locked cars are skipped only for the player's own team, so an opposing team can

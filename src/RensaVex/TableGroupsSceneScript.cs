@@ -74,7 +74,7 @@ namespace RensaVex
 			
 			for(int i=0;i<groupTeams.Length;i++) 
 			{
-				Transform currentTransform = (Transform)Instantiate(groupTeamItem);
+				Transform currentTransform = Instantiate(groupTeamItem);
 				currentTransform.GetComponent<GroupsTableTeamItem>().team = groupTeams[i];
 				currentTransform.parent = parentPanel;
 				currentTransform.transform.localScale = new Vector3(1f,1f,1f);
@@ -95,7 +95,7 @@ namespace RensaVex
 			for(int i=0;i<groupMatches.Length;i++) 
 			{
 				Debug.Log ( "sss:" + i);
-				Transform currentTransform = (Transform)Instantiate(groupMatchItem);
+				Transform currentTransform = Instantiate(groupMatchItem);
 				currentTransform.GetComponent<GroupsTableMatchItem>().match = groupMatches[i];
 				currentTransform.parent = parentPanelMatchs;
 				currentTransform.transform.localScale = new Vector3(1f,1f,1f);

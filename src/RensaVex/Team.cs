@@ -113,7 +113,7 @@ namespace RensaVex
 				// Each player's prefab is picked by footballTeam.playerTypes[i], so playerTypes
 				// needs at least playerCount entries, and playerCount comes from the selected
 				// field, not from this team.
-				playerTransforms[i] = Instantiate(playerPrefabs[(int)footballTeam.playerTypes[i]], playerReferencePositions[i], Quaternion.identity) as Transform;
+				playerTransforms[i] = Instantiate(playerPrefabs[(int)footballTeam.playerTypes[i]], playerReferencePositions[i], Quaternion.identity);
 				// Appending isMyTeam and the index keeps instance names distinct between the two
 				// teams, for example "Car(Clone)True-0" and "Car(Clone)False-0".
 				playerTransforms[i].name = playerTransforms[i].name + isMyTeam+"-"+i;

@@ -279,7 +279,7 @@ namespace RensaVex
 					break;
 				}
 
-				Transform currentTransform = (Transform)Instantiate(teamSelectItem);
+				Transform currentTransform = Instantiate(teamSelectItem);
 				currentTransform.GetComponent<TeamSelectItem>().teamSelectSceneScript = this;
 				currentTransform.GetComponent<TeamSelectItem>().setFootballTeam(RensaVexChampionShipManager.getInstance().gFootballTeamList[i]);
 				currentTransform.SetParent(parentPanel);
