@@ -395,10 +395,6 @@ namespace RensaVex
             // component it needs.
             Vector3[] myPos = new Vector3[formArray.Length];
 
-            // kaleDiff is computed but never read below; only takimLengthVektor and offenceCoeff
-            // shape the forward spread. Its factor is 0.3 plus offenceCoeff clamped to [0, 0.7],
-            // so it runs from 0.3 to 1.0 of the goal-to-goal vector.
-            Vector3 kaleDiff = myKalePos + (oppKalePos - myKalePos) * (0.3f + Mathf.Min(0.7f, Mathf.Max(0f, offenceCoeff)));
             Vector3 takimLengthVektor = oppKalePos - myKalePos;
             // Only the z of this vector is used and only the x of the length vector, so both
             // mappings assume the goals sit along world x and the width runs along world z. The

@@ -272,10 +272,9 @@ namespace RensaVex
 		/// </summary>
 		private EPlayerType nextAvailablePlayer(EPlayerType playerType)
 		{
-			int tempPlayerTypeInt = (int)playerType;
 			int resultPlayerTypeInt = (int)playerType;
 			
-			for (int i = tempPlayerTypeInt + 1; i < PlayerCapabilityDataManager.getInstance().playerCapabilityDataList.Length; i++)
+			for (int i = (int)playerType + 1; i < PlayerCapabilityDataManager.getInstance().playerCapabilityDataList.Length; i++)
 			{
 				if(PlayerCapabilityDataManager.getInstance().playerCapabilityDataList[i].isLocked == false)
 				{
@@ -292,10 +291,9 @@ namespace RensaVex
 		/// </summary>
 		private EPlayerType prevAvailablePlayer(EPlayerType playerType)
 		{
-			int tempPlayerTypeInt = (int)playerType;
 			int resultPlayerTypeInt = (int)playerType;
 			
-			for (int i = tempPlayerTypeInt - 1; i >= 0; i--)
+			for (int i = (int)playerType - 1; i >= 0; i--)
 			{
 				if(PlayerCapabilityDataManager.getInstance().playerCapabilityDataList[i].isLocked == false)
 				{

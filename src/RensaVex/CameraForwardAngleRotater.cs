@@ -33,8 +33,7 @@ namespace RensaVex {
 				angleDelta -= 2.5f * Time.deltaTime * (angleDelta - inputY);
 			}
 			
-			Quaternion currentRotation = Quaternion.Euler (0, 0, angleDelta);
-			transform.localRotation = currentRotation;
+			transform.localRotation = Quaternion.Euler (0, 0, angleDelta);
 		}
 		
 		

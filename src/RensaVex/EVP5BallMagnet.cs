@@ -67,8 +67,7 @@ namespace RensaVex{
 		}
 		
 		public float getHowLongBallMine(){
-			float dif = Time.time - isBallMineStartTime;
-			return dif;
+			return Time.time - isBallMineStartTime;
 		}
 		
 		float shootTime = 0;

@@ -93,9 +93,7 @@ namespace RensaVex{
 		}
 
 		void controlMobileInput(){
-			float xDirection = 0;
-			xDirection = Input.acceleration.x;
-			vehicle.steerInput = xDirection;
+			vehicle.steerInput = Input.acceleration.x;
 			vehicle.throttleInput = 0.2f;
 			vehicle.brakeInput = 0;
 			vehicle.handbrakeInput =0;

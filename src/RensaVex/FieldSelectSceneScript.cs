@@ -308,8 +308,7 @@ namespace RensaVex{
 		
 		private IEnumerator Start(Field field){
 			
-			AsyncOperation async =SceneManager.LoadSceneAsync(field.fieldScene+"_ffs",LoadSceneMode.Additive);
-			yield return async;
+			yield return SceneManager.LoadSceneAsync(field.fieldScene+"_ffs",LoadSceneMode.Additive);
 			
 			newSceneLoaded=true;
 			

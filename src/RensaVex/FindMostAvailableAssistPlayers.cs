@@ -79,9 +79,7 @@ namespace RensaVex
                 {
                     apd.isCloseToOppKale = false;
                 }
-                float dist = Vector3.Distance(myTeamPlayers[i].getTransform().position, player.getTransform().position);
-
-                apd.distance = dist;
+                apd.distance = Vector3.Distance(myTeamPlayers[i].getTransform().position, player.getTransform().position);
 
                 // Angles are measured on the ground plane so height does not change the result.
                 Vector3 assistPlayerDirection = myTeamPlayers[i].getTransform().position - player.getTransform().position;
@@ -90,8 +88,7 @@ namespace RensaVex
                 Vector3 playerDirection = player.getTransform().forward;
                 playerDirection.y = 0;
                 playerDirection.Normalize();
-                float angle = Vector3.Angle(playerDirection, assistPlayerDirection);
-                apd.angle = angle;
+                apd.angle = Vector3.Angle(playerDirection, assistPlayerDirection);
 
                 availablePlayers.Add(apd);
 

@@ -15,7 +15,6 @@ namespace RensaVex
         /// </summary>
         public static void assist(IPlayer player, IPlayer assistPlayer, Team playerTeam, Vector3 oppTeamKalePos, Ball ball)
         {
-            Vector3 assistPlayerPos = assistPlayer.getTransform().position;
             player.setTargetPosition(assistPlayer.getTransform().position + assistPlayer.getCurrentSpeed() / 3);
 
 
@@ -38,10 +37,9 @@ namespace RensaVex
                 float tempCoeff = angle * player.getCapabilites().shootAccuraccy / 5;
 
                 shootDirection = (((targetDir * tempCoeff) + shootDirection) / (tempCoeff + 1)).normalized;
-                float newAngle = Vector3.Angle(shootDirection, targetDir);
                 // Gives up if the corrected direction still misses by more than the player's pass
                 // accuracy angle.
-                if (newAngle > player.getCapabilites().shootPassAccuracyAngle)
+                if (Vector3.Angle(shootDirection, targetDir) > player.getCapabilites().shootPassAccuracyAngle)
                 {
                     return;
                 }
@@ -89,8 +87,7 @@ namespace RensaVex
                         {
                             Vector3 diloc = playerTeam.opponentTeam.players[i].getTransform().position - player.getTransform().position;
                             diloc.y = 0;
-                            float opponentDirAndThisDir = Vector3.Angle(shootDirection, diloc.normalized);
-                            if (opponentDirAndThisDir < 25)
+                            if (Vector3.Angle(shootDirection, diloc.normalized) < 25)
                             {
                                 cover = true;
                                 break;

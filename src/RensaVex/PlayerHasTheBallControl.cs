@@ -53,8 +53,7 @@ namespace RensaVex
 			}
 
 			if (player.getInstantDecision () == InstantDesicion.ASSIST && (Time.time - player.getInstantDecisionTime ()) > playerTeam.getCapabilites().tryToPassDuration) {
-				bool controlShoot = ShootControl.doControlAndShootIfAvailable (player, playerTeam);
-				if(controlShoot && player.getInstantDecision() != InstantDesicion.SHOOT) {
+				if(ShootControl.doControlAndShootIfAvailable (player, playerTeam) && player.getInstantDecision() != InstantDesicion.SHOOT) {
 					player.setInstantDecisionTime (Time.time);
 					player.setInstantDecision (InstantDesicion.SHOOT);
 				}

@@ -16,16 +16,12 @@ namespace RensaVex {
         string path = "cars/car_textures/" + textureNames[0] + "_" + (1 + (int)playerColor);
        	// Resources.Load returns null when the path is missing, leaving the material without a
        	// texture.
-       	Texture2D tmpolayeroutfittexture = (Texture2D)UnityEngine.Resources.Load(path, typeof(Texture2D));
-
-        chassisRenderer.material.mainTexture = tmpolayeroutfittexture;
+       	chassisRenderer.material.mainTexture = (Texture2D)UnityEngine.Resources.Load(path, typeof(Texture2D));
       }
 
       if(secondaryRenderer != null) {
         string path = "cars/car_textures/" + textureNames[1] + "_" + (1 + (int)playerColor);
-       	Texture2D tmpolayeroutfittexture = (Texture2D)UnityEngine.Resources.Load(path, typeof(Texture2D));
-
-        secondaryRenderer.material.mainTexture = tmpolayeroutfittexture;  
+       	secondaryRenderer.material.mainTexture = (Texture2D)UnityEngine.Resources.Load(path, typeof(Texture2D));
       }
     }
   }

@@ -1421,8 +1421,7 @@ namespace RensaVex{
 		/// </summary>
 		private void setFootballTeamLists(){
 			TextAsset textAsset = (TextAsset )Resources.Load("teams/teams", typeof(TextAsset));
-			string content = textAsset.text;
-			string[] lines = content.Split(char.Parse("\n"));
+			string[] lines = textAsset.text.Split(char.Parse("\n"));
 			
 			
             gFootballTeamList = new FootballTeam[lines.Length];
@@ -1440,8 +1439,7 @@ namespace RensaVex{
                 }
 				gFootballTeamList[i].worldRank = i+1;
 			}
-			FootballTeamComparor footballTeamComparor = new FootballTeamComparor();
-			System.Array.Sort(gFootballTeamList, footballTeamComparor);
+			System.Array.Sort(gFootballTeamList, new FootballTeamComparor());
 			
             for (int i = 0; i < gFootballTeamList.Length; i++)
             {

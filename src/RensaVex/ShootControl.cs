@@ -42,8 +42,7 @@ namespace RensaVex
                 diff = playerTeam.opponentKale.position.y - estimatedBallPos.y;
 
 
-                float sAngle = Vector3.Angle(shootDirection, targetDir);
-                if (sAngle > player.getCapabilites().shootPassAccuracyAngle)
+                if (Vector3.Angle(shootDirection, targetDir) > player.getCapabilites().shootPassAccuracyAngle)
                 {
                     return false;
                 }
