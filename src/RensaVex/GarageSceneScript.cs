@@ -62,7 +62,7 @@ namespace RensaVex
 		}
 		
 		public void loadNextPlayer (){
-			if (garagePlayerItem.index == 25){
+			if (garagePlayerItem.index == (int)EPlayerType.RCC_CAR26){
 				return;
 			}
 			garagePlayerItem.index++;
